@@ -1,0 +1,396 @@
+namespace MiroZaClassLibrary
+{
+    using System.Drawing;
+    using System.Drawing.Drawing2D;
+    using System.Runtime.Serialization;
+    using System;
+   
+    /// <summary>
+    /// Klasse zur Erzeugung einer Kreisform, erbt die Eigenschaften der Klasse 
+    /// BackGroundShape.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public class MiroZaCirc : BackGroundShape, IFSoftGraphics
+    {
+        // Bereich der Formen
+        [DataMember]
+        private System.Drawing.Rectangle rect;
+        // Linienfarbe
+        [DataMember]
+        private Color thePenColor;
+        // Linienbreite
+        [DataMember]
+        private float thePenWidth;
+        // ID der Karte in dem das Element liegt
+        [DataMember]
+        private int mapid;
+        // Reihenfolge bei der Überlagerung
+        [DataMember]
+        private int reihenfolge;
+        // Linienart
+        [DataMember]
+        private System.Drawing.Drawing2D.DashStyle linienart;
+        // wenn die Form selektiert ist dann ist dieser wert true
+        [NonSerialized]
+        bool bChecked;
+        // Größe der Form
+        [DataMember]
+        float imgsize;
+
+        //Eigenschaften, die in von der Klasse importiert sind
+        /// <summary>
+        /// Die zu verwendende Linienfarbe.
+        /// </summary>
+        [System.ComponentModel.Category("Darstellung")]
+        [System.ComponentModel.Description("Die Farbe des Linie")]
+        [DataMember]
+        public Color Linienfarbe
+        {
+            get
+            {
+                return this.thePenColor;
+            }
+
+            set
+            {
+                this.thePenColor = value;
+            }
+        }
+
+        /// <summary>
+        /// Die zu verwendende Linienbreite.
+        /// </summary>
+        [System.ComponentModel.Category("Darstellung")]
+        [System.ComponentModel.Description("Die Breite der Linie")]
+        [DataMember]
+        public float Linienbreite
+        {
+            get
+            {
+                return this.thePenWidth;
+            }
+
+            set
+            {
+                this.thePenWidth = value;
+            }
+        }
+
+        /// <summary>
+        /// Die zu verwendende Linienart.
+        /// </summary>
+        [System.ComponentModel.Editor(typeof(DashStyleTypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [System.ComponentModel.Category("Darstellung")]
+        [System.ComponentModel.Description("Die Linienart")]
+        [DataMember]
+        public DashStyle Linienart
+        {
+            get
+            {
+                return this.linienart;
+            }
+
+            set
+            {
+                this.linienart = value;
+            }
+        }
+
+
+        /// <summary>
+        /// Reihenfolge.
+        /// </summary>
+        [System.ComponentModel.Category("Eigenschaften")]
+        [System.ComponentModel.Description("Reihenfolge")]
+        [DataMember]
+        public int Reihenfolge
+        {
+            get
+            {
+                return this.reihenfolge;
+            }
+
+            set
+            {
+                this.reihenfolge = value;
+            }
+        }
+
+        /// <summary>
+        /// Nummer der Karte in der das Element angzeigt wird.
+        /// </summary>
+        [System.ComponentModel.Category("Eigenschaften")]
+        [System.ComponentModel.Description("Die Karte auf der Element angezeigt wird.")]
+        [DataMember]
+        public int Lagekarte
+        {
+            get
+            {
+                return this.mapid;
+            }
+
+            set
+            {
+                this.mapid = value;
+            }
+        }
+
+        /// <summary>
+        /// Methode um Lagekarte abzufragen.
+        /// </summary>
+        /// <returns>Lagekarte</returns>
+        public int getMapId()
+        {
+            return this.mapid;
+        }
+
+        /// <summary>
+        /// Methode um das Lagekarte zu setzen.
+        /// </summary>
+        /// <param name="id"></param>
+        public void setMapId(int id)
+        {
+            this.mapid = id;
+        }
+        /// <summary>
+        /// Konstruktor die eine Kreisform erzeugt.
+        /// </summary>
+        /// <param name="rect">Bereich der Kreisform</param>
+        /// <param name="gColor">Linienfarbe der Form</param>
+        /// <param name="gWidth">Linienbreite</param>
+        /// <param name="MapId">Karte in der die Fomr gezeichnet wird</param>
+        public MiroZaCirc(System.Drawing.Rectangle rect, Color gColor, float gWidth, int MapId)
+        {
+            this.rect = rect;
+            this.thePenColor = gColor;
+            this.thePenWidth = gWidth;
+            this.bChecked = false;
+            this.mapid = MapId;
+            imgsize = 1;
+            // New ellipses start white at coverage 0, which means alpha 0, so only the outline is
+            // visible until Farbdeckung is raised. The property setter applies the 0..100 clamp.
+            Farbe = System.Drawing.Color.White;
+            Farbdeckung = 0;
+        }
+        /// <summary>
+        /// Die Draw-Methode zeigt die gezeichneten Formen an. Wenn Eigenschaften gesetzt wurden,
+        /// dann wird die Form verändert.
+        /// </summary>
+        /// <param name="g">Graphics - Objekt, wo die Linie gezeichnet werden soll</param>
+        /// <param name="mapNr">Nummer der aktuellen Karte</param>
+        /// <param name="showInfo">Welche Informationen angezeigt werden sollen</param>
+        public void Draw(System.Drawing.Graphics g, int mapNr, bool showInfo)
+        {
+            if (mapid == mapNr)
+            {
+                Pen drawingPen;
+                drawingPen = new Pen(thePenColor, thePenWidth);
+                drawingPen.DashStyle = linienart;
+                // The fill is drawn first so the outline stays on top.
+                g.FillEllipse(FillBrush(), rect);
+                g.DrawEllipse(drawingPen, rect);
+                //Draw checkbox
+                if (bChecked)
+                {
+                    // Only the hollow bottom-right marker is drawn. The top-left handle in
+                    // checkShape is still tested while the shape is selected.
+                    g.DrawEllipse(new Pen(Color.Blue, 2), rect);
+                    g.DrawRectangle(new Pen(Color.Blue, 2), rect.X + rect.Width - 5, rect.Y + rect.Height - 5, 5, 5);
+                }
+            }
+        }
+        /// <summary>
+        /// Methode zum Ausdruck.
+        /// </summary>
+        /// <param name="g">Graphics in dem die Form gedruckt wird</param>
+        /// <param name="offsX">X-Offset in der Seite</param>
+        /// <param name="offsY">Y-Offset in der Seite</param>
+        /// <param name="printRufname">TRUE, wenn die Rufname mitausgedruckt werden soll</param>
+        public void Print(System.Drawing.Graphics g, int offsX, int offsY, bool printRufname)
+        {
+            // The offset is applied to a struct copy, and the stored rect is unchanged.
+            Rectangle newrect = rect;
+
+            newrect.Offset(offsX, offsY);
+            g.FillEllipse(FillBrush(), newrect);
+            g.DrawEllipse(new Pen(thePenColor, thePenWidth), newrect);
+        }
+
+        /// <summary>
+        /// Keine Grafik bei Kreise.
+        /// </summary>
+        /// <returns>null.</returns>
+        public Image getImage()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Methode um die Shape auf "selected" zu setzen.
+        /// </summary>
+        /// <param name="slcd">true, wenn Form selektiert werden soll</param>
+        public void SelectShape(bool slcd)
+        {
+            this.bChecked = slcd;
+        }
+
+        /// <summary>
+        /// Methode die ermittelt ob die Form selektiert ist.
+        /// </summary>
+        /// <returns>true, wenn die Form selektiert ist.</returns>
+        public bool ShapeSelected()
+        {
+            return bChecked;
+        }
+        /// <summary>
+        /// Methode um das Rechteck der Form zu ermitteln.
+        /// </summary>
+        /// <returns>Eine Rectangle</returns>
+        public Rectangle getRect()
+        {
+            // Only this result is scaled by imgsize, truncated. Drawing and hit tests use the
+            // unscaled rect.
+            Rectangle newrect = rect;
+            newrect.Height = (int)(newrect.Height * imgsize);
+            newrect.Width = (int)(newrect.Width * imgsize);
+            return newrect;
+        }
+        /// <summary>
+        /// Methode die die Form verschiebt.
+        /// </summary>
+        /// <param name="pt">Verschiebung</param>
+        public void setPoint(Point pt)
+        {
+            // Only the top-left corner is clamped at 0; width and height are kept.
+            rect.Offset(pt);
+            if (rect.X < 0) rect.X = 0;
+            if (rect.Y < 0) rect.Y = 0;
+        }
+
+        /// <summary>
+        /// Methode um die Größe der Shape zu ändern.
+        /// </summary>
+        /// <param name="pt">die Größenänderung</param>
+        /// <param name="startpt">nicht verwendet bei Kreise</param>
+        public void resize(Point pt, bool startpt)
+        {
+            // The ellipse grows from the fixed top-left corner of its bounding rect, and startpt
+            // is ignored. The minimum of 10 keeps newRect3 at a width and height of zero or more.
+            rect.Width = rect.Width + pt.X;
+            rect.Height = rect.Height + pt.Y;
+            if (rect.Width < 10) rect.Width = 10;
+            if (rect.Height < 10) rect.Height = 10;
+        }
+
+        /// <summary>
+        /// Methode die ermittelt ob ein Punkt im einen Shape liegt.
+        /// </summary>
+        /// <param name="pt">der Punkt</param>
+        /// <param name="mapNr">die Karte</param>
+        /// <returns>Position zur Shape: startrect, endrect, shapeSel, shape, none.</returns>
+        public string checkShape(Point pt, int mapNr)
+        {
+            if (mapid == mapNr)
+            {
+                Rectangle newRect, newRect1;
+                Rectangle newRect2 = rect;
+                Rectangle newRect3 = rect;
+
+                newRect = rect;
+                newRect1 = rect;
+
+                // The handles are 10 x 10, centred on the top-left and bottom-right corners of the
+                // bounding rect, not on the curve.
+                newRect.Size = new Size(10, 10);
+                newRect.X = newRect.X - 5;
+                newRect.Y = newRect.Y - 5;
+
+                newRect1.Size = new Size(10, 10);
+                newRect1.X = newRect.X + rect.Width;
+                newRect1.Y = newRect.Y + rect.Height;
+
+                // The hit band follows the bounding rectangle, from 5 px outside it to 5 px inside
+                // it, not the ellipse curve. For rect (0,0,100,60), a click at (2,2) counts as a
+                // hit although the curve passes far from that corner.
+                newRect2.X = rect.X - 5;
+                newRect2.Y = rect.Y - 5;
+                newRect2.Width = rect.Width + 10;
+                newRect2.Height = rect.Height + 10;
+
+                newRect3.X = rect.X + 5;
+                newRect3.Y = rect.Y + 5;
+                newRect3.Width = rect.Width - 10;
+                // Below 10 px this width or height is negative, so Contains returns false and the
+                // whole outer area counts.
+                newRect3.Height = rect.Height - 10;
+                // Handles count only while selected, and the top-left handle is tested first.
+                if (bChecked)
+                {
+                    if (newRect.Contains(pt))
+                        return "startrect";
+                    else if (newRect1.Contains(pt))
+                        return "endrect";
+                    else if (newRect2.Contains(pt) && !newRect3.Contains(pt))
+                        return "shapeSel";
+                    else return "none";
+                }
+                else//!checked
+                {
+                    if (newRect2.Contains(pt) && !newRect3.Contains(pt)) 
+                        return "shape";
+                    else return "none";
+                }
+            }
+            return "none";
+        }
+        /// <summary>
+        /// Methode die nur bei Pfeile und Multisquare verwendet wird.
+        /// </summary>
+        public void rotateShape()
+        {
+        }
+        /// <summary>
+        /// Methode zur Ermittlung der ursprünglichen Größe des Shapes. Bild-Eigenschaft.
+        /// </summary>
+        /// <returns>Größe</returns>
+        public Size getOrigSize()
+        {
+            return new Size(0, 0);
+        }
+
+        #region Reihenfolge
+        /// <summary>
+        /// Funktion um die Reihenfolge zurückzuliefern.
+        /// </summary>
+        /// <returns>reihenfolge</returns>
+        public int getOrderNo()
+        {
+            return this.reihenfolge;
+        }
+
+        /// <summary>
+        /// Methode zum Setzen der Reihenfolge.
+        /// </summary>
+        /// <param name="number">Reihenfolge-Nummer</param>
+        public void setOrderNo(int number)
+        {
+            this.reihenfolge = number;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Methode zum Setzen der Shape  - Größe.
+        /// </summary>
+        /// <param name="size">Größe</param>
+        public void setImgSize(float size) { imgsize = size; }
+
+        /// <summary>
+        /// Methode zur Ermittlung der Shape - Größe.
+        /// </summary>
+        /// <returns>imgsize</returns>
+        public float getImgSize() { return imgsize; }
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace Welvaza.WCF.Helper
+{
+    /// <summary>
+    ///   Kommunikationsmodus
+    /// </summary>
+    public enum WcfComMode
+    {
+        Offline,
+        Service,
+        Client
+    }
+}
