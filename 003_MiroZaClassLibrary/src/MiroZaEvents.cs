@@ -44,3 +44,38 @@ namespace MiroZaClassLibrary
 	public delegate void LkObjectDeletedEventHandler(Object sender, ArrayList elements);
 	public delegate void LkProjectChangedEventHandler(Object sender, ArrayList elements);
 }
+
+namespace MiroZaClassLibrary
+{
+	#region Ereignistypen --------------------------------
+
+	/// <summary>
+	/// Taktisches Zeichen, wie es TacticalObjectAddedEventHandler weiterreicht. Kein Aufrufer liest ein Mitglied.
+	/// </summary>
+	public class MiroZaZeichen
+	{
+	}
+
+	/// <summary>
+	/// Taktisches Element, wie es ProjectChangedEventHandler weiterreicht. Kein Aufrufer liest ein Mitglied.
+	/// </summary>
+	public class MiroZaTaktischesElement
+	{
+	}
+
+	/// <summary>
+	/// Auftrag, wie ihn AuftragAddedEventHandler weiterreicht. Kein Aufrufer liest ein Mitglied.
+	/// </summary>
+	public class MiroZaAuftrag
+	{
+	}
+
+	/// <summary>
+	/// Ereignisdaten zu einem bearbeiteten oder geänderten Auftrag.
+	/// </summary>
+	public class AuftragEventArgs : EventArgs
+	{
+	}
+
+	#endregion //Ereignistypen
+}

@@ -201,7 +201,7 @@ namespace MiroZaClassLibrary
         public void rotateShape()
         {
             theImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
-            if (originalImage != null)
+            if (originalImage != null && originalImage != theImage)
             {
                 originalImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
             }
