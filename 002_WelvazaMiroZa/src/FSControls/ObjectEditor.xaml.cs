@@ -10,7 +10,6 @@ using Welvaza.MiroZa.Helper;
 using Welvaza.WpfUI;
 using System.Windows.Media;
 using Microsoft.Win32;
-using Welvaza.Base;
 
 namespace Welvaza.MiroZa.FSControls
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Welvaza.MiroZa;
-using Welvaza.Base;
 using Welvaza.MiroZa.Database;
 
 namespace Welvaza.MiroZa.Helper

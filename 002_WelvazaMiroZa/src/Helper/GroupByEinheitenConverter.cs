@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using Welvaza.Base;
 using Welvaza.MiroZa;
 using Welvaza.MiroZa.Database;
 using Welvaza.MiroZa.Helper;

@@ -1,5 +1,4 @@
 using Welvaza.MiroZa;
-using Welvaza.Base;
 using System.Collections.ObjectModel;
 using Welvaza.MiroZa.Database;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using Welvaza.Base;
 using Welvaza.MiroZa;
 using Welvaza.MiroZa.Database;
 using Welvaza.MiroZa.Helper;
