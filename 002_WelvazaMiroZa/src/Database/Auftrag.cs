@@ -4,7 +4,7 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 using Welvaza.MiroZa.Helper;
-using Welvaza.MiroZa.Helper.FsEnums;
+using static Welvaza.MiroZa.Helper.FsEnums;
 
 namespace Welvaza.MiroZa.Database
 {

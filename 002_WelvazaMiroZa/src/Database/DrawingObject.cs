@@ -1,4 +1,3 @@
-using Welvaza.MiroZa.Tools.Lgk;
 using Welvaza.MiroZa.Interfaces;
 
 

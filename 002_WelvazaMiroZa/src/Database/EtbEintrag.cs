@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Windows;
 using System.Windows.Controls;
-using Welvaza.MiroZa.Helper.FsEnums;
+using static Welvaza.MiroZa.Helper.FsEnums;
 
 namespace Welvaza.MiroZa.Database
 {
@@ -38,6 +38,7 @@ namespace Welvaza.MiroZa.Database
             // Zero means the entry extends no other entry; a non-zero value refers to the Nummer
             // of the entry being supplemented or changed.
             ParentEntry = 0;
+            inhalt = string.Empty;
             bemerkung = string.Empty;
             anhang = string.Empty;
         }

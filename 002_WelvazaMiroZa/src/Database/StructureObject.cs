@@ -1,7 +1,6 @@
 namespace Welvaza.MiroZa.Database
 {
   using System;
-  using Welvaza.MiroZa.Tools.Lgk;
   using System.Windows.Media.Imaging;
   using System.Windows.Media;
   using System.Runtime.Serialization;

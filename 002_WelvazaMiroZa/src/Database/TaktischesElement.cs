@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using Welvaza.MiroZa.Helper.FsEnums;
+using static Welvaza.MiroZa.Helper.FsEnums;
 using System.Linq;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;

@@ -1,7 +1,6 @@
 namespace Welvaza.MiroZa.Database
 {
   using System;
-  using Welvaza.MiroZa.Tools.Lgk;
   using System.Runtime.Serialization;
   /// <summary>
   /// Drawing objects which are only used in the view

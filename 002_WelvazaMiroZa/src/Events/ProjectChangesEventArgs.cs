@@ -1,7 +1,7 @@
 using System;
 
 using Welvaza.MiroZa.Database;
-using Welvaza.MiroZa.Helper.FsEnums;
+using static Welvaza.MiroZa.Helper.FsEnums;
 
 namespace Welvaza.MiroZa.Events
 {

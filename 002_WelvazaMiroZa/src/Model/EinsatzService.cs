@@ -247,7 +247,7 @@ namespace Welvaza.MiroZa.Model
                 temp.Filename = fullfilename;
                 temp.root.Name = Path.GetFileNameWithoutExtension(fullfilename);
                 temp.root.ResetChanged(true);
-                temp.root.ChildChanged += new ChildChangedEventHandler(root_ChildChanged);
+                temp.root.ChildChanged += new ChildChangedEventHandler(temp.root_ChildChanged);
                 OnPropertyChanged("Changed");
                 return temp;
             }
@@ -869,12 +869,13 @@ namespace Welvaza.MiroZa.Model
                 IDrawableObject delFsboDrawable = (IDrawableObject)delFsbo;
                 if (delFsboDrawable != null)
                 {
+                    int karte = delFsboDrawable.MapNumber;
                     delFsboDrawable.MapNumber = 0;
                     if (delFsbo.Parent == GetKarte())
                     {
                         this.DeleteElement(delFsbo);
                     }
-                    this.AddLogEntry(delFsboDrawable.Name + " von Karte " + (delFsboDrawable.MapNumber + 1).ToString() + " gelöscht");
+                    this.AddLogEntry(delFsboDrawable.Name + " von Karte " + karte.ToString() + " gelöscht");
                     OnProjectChanged("Map");
                 }
             }
@@ -902,13 +903,14 @@ namespace Welvaza.MiroZa.Model
 
             if (MapObject != null)
             {
+                int karte = MapObject.MapNumber;
                 MapObject.MapNumber = 0;
                 if (FBObject.Parent == GetKarte())
                 {
                     this.DeleteElement(FBObject);
                 }
 
-                this.AddLogEntry(MapObject.Name + " von Karte " + (MapObject.MapNumber + 1).ToString() + " gelöscht");
+                this.AddLogEntry(MapObject.Name + " von Karte " + karte.ToString() + " gelöscht");
                 OnProjectChanged("Map");
             }
         } 
@@ -1068,7 +1070,8 @@ namespace Welvaza.MiroZa.Model
         public void raiseModelChangedClient(FsBaseObject fsbo)
         {
             int wait = 0;
-            subscribers.ForEach(callback =>
+            // Über eine Kopie, weil getrennte Verbindungen währenddessen aus subscribers entfernt werden.
+            new List<IEinsatzServiceCallback>(subscribers).ForEach(callback =>
             {
                 if (((ICommunicationObject) callback).State == CommunicationState.Opened)
                 {
@@ -1077,7 +1080,7 @@ namespace Welvaza.MiroZa.Model
                 else
                 {
                     subscribers.Remove(callback);
-                    this.AddLogEntry("Verbindung mit: " + callback.GetName() + " getrennt");
+                    this.AddLogEntry("Verbindung mit einem Client getrennt");
                 }
                 System.Threading.Thread.Sleep(wait);
                 wait += 500;

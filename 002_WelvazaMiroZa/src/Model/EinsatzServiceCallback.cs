@@ -12,7 +12,7 @@ namespace Welvaza.MiroZa.Model
     public class EinsatzServiceCallback : Welvaza.MiroZa.Interfaces.IEinsatzServiceCallback
     {
         private string name = string.Empty;
-        public event mod.ServiceModelChangedHandler OnServiceModelChanged;
+        public event mod.Model.ServiceModelChangedHandler OnServiceModelChanged;
 
         public void ModelChanged(mod.Database.FsBaseObject fsbo)
         {

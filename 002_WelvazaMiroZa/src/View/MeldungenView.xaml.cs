@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Welvaza.MiroZa.Database;
 using Welvaza.MiroZa.Helper;
-using Welvaza.MiroZa.Repository;
 using Welvaza.MiroZa.ViewModel;
 using static Welvaza.MiroZa.Helper.FsEnums;
 

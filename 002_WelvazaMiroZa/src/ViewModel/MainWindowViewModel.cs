@@ -6,17 +6,14 @@ using System.Windows;
 using System.Windows.Forms;
 using Welvaza.MiroZa.Database;
 using Welvaza.MiroZa.Helper;
-using Welvaza.MiroZa.XMLStuff;
 using Microsoft.Win32;
 using Welvaza.MiroZa.FSControls;
-using Welvaza.MiroZa.Printing;
 using Welvaza.MiroZa.Interfaces;
 
 using MessageBox = System.Windows.Forms.MessageBox;
 using UserControl = System.Windows.Controls.UserControl;
 using Application = System.Windows.Forms.Application;
 using System.Windows.Media.Imaging;
-using Welvaza.MiroZa.ExportData;
 using System.Windows.Controls;
 
 namespace Welvaza.MiroZa.ViewModel

@@ -8,8 +8,6 @@ using System.IO;
 using System.Linq;
 using Welvaza.MiroZa.Database;
 using Welvaza.MiroZa.Helper;
-using Welvaza.MiroZa.Printing;
-using Welvaza.MiroZa.XMLStuff;
 using Welvaza.MiroZa.Interfaces;
 using System.Reflection;
 using HtmlAgilityPack;

@@ -1,8 +1,6 @@
 using Welvaza.MiroZa.Database;
 using Welvaza.MiroZa.Helper;
-using Welvaza.MiroZa.Index;
 using Welvaza.MiroZa.Interfaces;
-using Welvaza.MiroZa.RegionFunctions;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows.Data;

@@ -1,5 +1,7 @@
-namespace Welvaza.MiroZa.Helper.FsEnums
+namespace Welvaza.MiroZa.Helper
 {
+  public static class FsEnums
+  {
     #region Taktisches Element
     public enum  TactElemType
     {
@@ -207,4 +209,5 @@ namespace Welvaza.MiroZa.Helper.FsEnums
         Sonstige
     }
     #endregion
+  }
 }
