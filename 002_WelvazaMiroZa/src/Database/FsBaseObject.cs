@@ -20,7 +20,7 @@ namespace Welvaza.MiroZa.Database
     /// <summary>
     /// Basisklasse für alle serialisierten Elemente der existierenden Objektstrukturen
     /// </summary>
-    [DataContract, KnownType(typeof(StructureObject)), KnownType(typeof(Einsatzdaten)), KnownType(typeof(EtbEintrag)), KnownType(typeof(LogEintrag)), KnownType(typeof(TbbEintrag)), KnownType(typeof(Meldung)), KnownType(typeof(Auftrag)), KnownType(typeof(TaktischesElement)), KnownType(typeof(Staerke)), KnownType(typeof(Kontakt)), KnownType(typeof(TactDataObject)), KnownType(typeof(DrawingObject)), KnownType(typeof(ViewDrawingObject))]
+    [DataContract, KnownType(typeof(StructureObject)), KnownType(typeof(Einsatzdaten)), KnownType(typeof(EtbEintrag)), KnownType(typeof(LogEintrag)), KnownType(typeof(TbbEintrag)), KnownType(typeof(Meldung)), KnownType(typeof(Auftrag)), KnownType(typeof(TaktischesElement)), KnownType(typeof(Staerke)), KnownType(typeof(Kontakt)), KnownType(typeof(TactDataObject)), KnownType(typeof(DrawingObject)), KnownType(typeof(ViewDrawingObject)), KnownType(typeof(DrawingObjects.MapInk))]
     [Serializable]
     public abstract class FsBaseObject : ICloneable, INotifyPropertyChanged, IComparable
     {

@@ -1,5 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Forms.Integration;
+using System.Windows.Media;
+using Welvaza.Base.Helpers;
+using Welvaza.MiroZa.FSControls.Lagekarte;
 using Welvaza.MiroZa.ViewModel;
 
 namespace Welvaza.MiroZa.View
@@ -41,9 +45,27 @@ namespace Welvaza.MiroZa.View
       viewmodel.AddMap();
     }
 
+    /// <summary>
+    /// Prints the selected map, scaled to fit the page: the geo map as it is shown, a drawing map
+    /// as its whole drawing.
+    /// </summary>
     private void PrintMap_Click(object sender, RoutedEventArgs e)
     {
-      MessageBox.Show("Geht ned", "elrinia", MessageBoxButton.OK, MessageBoxImage.Warning);
+      TabItem tab = MapSelection.SelectedItem as TabItem;
+      if (tab == null) return;
+      WindowsFormsHost host = tab.Content as WindowsFormsHost;
+      ImageSource map = host != null
+        ? ImageTools.BitmapSourceFromBitmap(((NewMiroZaLagekarte)host.Child).getImage())
+        : ((Lagekarte)tab.Content).tileCanvas.CreateImage();
+      PrintDialog dialog = new PrintDialog();
+      if (dialog.ShowDialog() == true)
+      {
+        Image page = new Image { Source = map, Stretch = Stretch.Uniform };
+        Size size = new Size(dialog.PrintableAreaWidth, dialog.PrintableAreaHeight);
+        page.Measure(size);
+        page.Arrange(new Rect(size));
+        dialog.PrintVisual(page, tab.Header.ToString());
+      }
     }
 
     private void Help_Click(object sender, RoutedEventArgs e)

@@ -816,7 +816,7 @@ namespace Welvaza.MiroZa.View
 						toolStripButtonText.Checked = false;
                         this.panelMap.Cursor = Cursors.Default;
 						this.bDrawEdit = false;
-						drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.nothing;
+						drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.none;
 
 						// redraw map
 						this.panelMap.Invalidate();
@@ -970,11 +970,11 @@ namespace Welvaza.MiroZa.View
 							this.resizePoint = item.getRect().Location;
 						}
 					}
-					else if (drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.rect ||
-						drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.circ ||
+					else if (drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.rectangle ||
+						drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.circle ||
 						drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.image ||
-						drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.taktElem ||
-						drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.backImage)
+						drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.tactelement ||
+						drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.backimage)
 					{
 						// For boxes, resizing always keeps the top-left corner fixed and moves the
 						// bottom-right one.
@@ -1036,17 +1036,17 @@ namespace Welvaza.MiroZa.View
 									if (enumerator.Current.ToString() == "MiroZaClassLibrary.MiroZaLine")
 										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.line;
 									else if (enumerator.Current.ToString() == "MiroZaClassLibrary.MiroZaRect")
-										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.rect;
+										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.rectangle;
 									else if (enumerator.Current.ToString() == "MiroZaClassLibrary.MiroZaCirc")
-										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.circ;
+										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.circle;
 									else if (enumerator.Current.ToString() == "MiroZaClassLibrary.MiroZaImage")
 										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.image;
 									else if (enumerator.Current.ToString() == "Welvaza.MiroZa.Database.TaktischesElement")
-										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.taktElem;
+										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.tactelement;
 									else if (enumerator.Current.ToString() == "MiroZaClassLibrary.MiroZaBackImage")
-										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.backImage;
+										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.backimage;
 									else
-										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.nothing;
+										this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.none;
 									this.bstrPoint = false;
 									break;
 								case "shapeSel":
@@ -1150,14 +1150,14 @@ namespace Welvaza.MiroZa.View
 								this.GraphObjectAdded(this, line);
 							}
 							// user want to draw a rectangle
-							else if (drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.rect)
+							else if (drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.rectangle)
 							{
 								MiroZaClassLibrary.MiroZaRect rect = new MiroZaClassLibrary.MiroZaRect(this.Rect(this.startPoint, this.endPoint), this.actColor, this.actPenWidth, this.id);
 								this.project.Add(rect);
 								this.GraphObjectAdded(this,rect);
 							}
 								// user want to draw a circle
-							else if (drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.circ)
+							else if (drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.circle)
 							{
 								MiroZaClassLibrary.MiroZaCirc circ = new MiroZaClassLibrary.MiroZaCirc(this.Rect(this.startPoint, this.endPoint), this.actColor, this.actPenWidth, this.id);
 								this.project.Add(circ);
@@ -1173,7 +1173,7 @@ namespace Welvaza.MiroZa.View
 								this.GraphObjectAdded(this,text);
 								bDrawEdit = false;
 								toolStripButtonText.Checked = false;
-								drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.nothing;
+								drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.none;
 							}
 						}
 					}
@@ -1334,7 +1334,7 @@ namespace Welvaza.MiroZa.View
 						toolStripButtonText.Checked = false;
                         this.panelMap.Cursor = Cursors.Default;
 						this.bDrawEdit = false;
-						drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.nothing;
+						drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.none;
 
 						// redraw map
 						this.panelMap.Invalidate();
@@ -1488,13 +1488,13 @@ namespace Welvaza.MiroZa.View
 				this.tSBPrintSel.Checked = false;
 				this.bPrint = false;
 				this.bDrawEdit = true;
-				this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.rect;
+				this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.rectangle;
 			}
 			if (!toolStripButtonRectangle.Checked)
 			{
 				this.panelMap.Cursor = Cursors.Default;
 				this.bDrawEdit = false;
-				this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.nothing;
+				this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.none;
 			}
 			this.panelMap.Select();
 		}
@@ -1516,13 +1516,13 @@ namespace Welvaza.MiroZa.View
 				this.tSBPrintSel.Checked = false;
 				this.bPrint = false;
 				this.bDrawEdit = true;
-				this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.circ;
+				this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.circle;
 			}
 			if (!toolStripButtonCircle.Checked)
 			{
 				this.panelMap.Cursor = Cursors.Default;
 				this.bDrawEdit = false;
-				this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.nothing;
+				this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.none;
 			}
 			this.panelMap.Select();
 		}
@@ -1554,7 +1554,7 @@ namespace Welvaza.MiroZa.View
 			{
 				this.panelMap.Cursor = Cursors.Default;
 				this.bDrawEdit = false;
-				this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.nothing;
+				this.drawnShapeType = MiroZaClassLibrary.MiroZaEnumGraphObjType.none;
 			}
 			this.panelMap.Select();
 		}
@@ -2079,7 +2079,7 @@ namespace Welvaza.MiroZa.View
 				{
 					g.DrawLine(fPen, this.startPoint, this.actPoint);
 				}
-				else if (this.drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.circ)
+				else if (this.drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.circle)
 				{
 					g.DrawEllipse(fPen, this.Rect(this.startPoint, this.actPoint));
 				}
@@ -2101,7 +2101,7 @@ namespace Welvaza.MiroZa.View
 				{
 					g.DrawLine(fPen, this.resizePoint, this.actPoint);
 				}
-				else if (this.drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.circ)
+				else if (this.drawnShapeType == MiroZaClassLibrary.MiroZaEnumGraphObjType.circle)
 				{
 					// keep circle round unless ctrl is pressed
 					if(Control.ModifierKeys != Keys.Control) 
@@ -2476,11 +2476,11 @@ namespace Welvaza.MiroZa.View
 				Point infopos = new Point(0,0);
 				infopos.X = printAreaRect.Left + 5;
 				infopos.Y = printAreaRect.Height - 10;
-				string infoText = System.Windows.Forms.Application.OpenForms[0].Text + ": Ausschnitt der Lagekarte";
+				string infoText = System.Windows.Application.Current.MainWindow.Title + ": Ausschnitt der Lagekarte";
 				Font infoFont = new Font("Microsoft Sans Serif",8);
 				Brush infoBrush = new SolidBrush(Color.Black);
 				// The caption is drawn before ScaleTransform so it keeps its size. It uses the
-				// title of the first open form.
+				// title of the main window.
 				g.DrawString(infoText, infoFont, infoBrush, infopos);
 
 				// smaller zomfactor is enought

@@ -60,7 +60,7 @@ namespace Welvaza.MiroZa.ViewModel
             dataroot.ChildChanged += dataroot_ChildChanged;
             SetViewData();
         }
-        void dataroot_ChildChanged(object sender, ChildChangedEventArgs e)
+        void dataroot_ChildChanged(object sender, Events.ChildChangedEventArgs e)
         {
             
             // Only MapNumber changes trigger a rebuild here; other property changes on children
@@ -326,11 +326,11 @@ namespace Welvaza.MiroZa.ViewModel
 
             dataroot = model.GetRoot();
 
-            foreach (NamedObservableCollection<object> map in Maps)
+            foreach (NamedObservableCollection<object> karte in Maps)
             {
                 // Lists are cleared rather than replaced, so views bound to them stay attached; a
                 // map left empty is kept, not removed.
-                map.Clear();
+                karte.Clear();
             }
             
             foreach (FsBaseObject child in FlatData)

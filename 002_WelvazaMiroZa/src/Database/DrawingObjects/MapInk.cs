@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.Serialization;
 using System.Windows;
 using System.Windows.Controls;
@@ -16,7 +17,7 @@ namespace Welvaza.MiroZa.Database.DrawingObjects
    /// </summary>
     [Serializable]
     [DataContract]
-   class MapInk : FsBaseObject
+   class MapInk : FsBaseObject, IDrawableObject
    {
 
         #region constructor
@@ -72,43 +73,53 @@ namespace Welvaza.MiroZa.Database.DrawingObjects
         #endregion
         #region IDrawableObject Members
 
+        public bool IsViewObjectOnly
+        {
+            get { return false; }
+        }
+
         public object Shape
         {
             get
             {
-                // The Tag is set only once, so later changes of Index are not written into an
-                // existing shape.
-                if (shape.Tag == null) shape.Tag = Index;
-                // The shape is null until SetStroke has been called.
-                return shape;
+                // Like TaktischesElement, a new Path is built on every read from the stored
+                // geometry, with its map position and the Index in Tag; the shape is null until
+                // SetStroke has been called.
+                if (geometry == null) return null;
+                Path path = new Path();
+                // The geometry is filled with the same black as the stroke, so the ink outline is
+                // drawn as a solid shape.
+                path.Data = Geometry.Parse(geometry);
+                path.Stroke = Brushes.Black;
+                path.StrokeThickness = 1;
+                path.Fill = path.Stroke;
+                MapCanvas.SetLatitude(path, Latitude);
+                MapCanvas.SetLongitude(path, Longitude);
+                path.Tag = Index;
+                return path;
             }
         }
 
+        /// <summary>
+        /// Stores the stroke's outline relative to the top-left corner of its bounds, which is the
+        /// point placed at Latitude and Longitude.
+        /// </summary>
         public void SetStroke(Stroke stroke)
         {
-            Path path = new Path();
-            // The geometry is filled with the same black as the stroke, so the ink outline is
-            // drawn as a solid shape.
-            path.Data = stroke.GetGeometry(stroke.DrawingAttributes);
-            path.Stroke = Brushes.Black;
-            path.StrokeThickness = 1;
-            path.Fill = path.Stroke;
-            MapCanvas.SetLatitude(path, Latitude);
-            MapCanvas.SetLongitude(path, Longitude);
-            shape = path;
-
+            Stroke copy = stroke.Clone();
+            Rect bounds = copy.GetBounds();
+            copy.Transform(new Matrix(1, 0, 0, 1, -bounds.X, -bounds.Y), false);
+            geometry = copy.GetGeometry(copy.DrawingAttributes).GetFlattenedPathGeometry().ToString(CultureInfo.InvariantCulture);
         }
         #endregion
 
         #region members
        /// <summary>
-       /// The WPF Path is not serialized, so after deserialization SetStroke must run again before
-       /// Shape can be used.
+       /// The outline as path markup, so the drawing is saved with the project.
        /// </summary>
-       [NonSerialized]
-        private Path shape = null;
+        [DataMember]
+        private string geometry;
 
-        
         #endregion
 
         #region changeable mapposition

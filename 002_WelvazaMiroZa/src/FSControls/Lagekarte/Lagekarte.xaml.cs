@@ -13,7 +13,7 @@ using System.Windows.Navigation;
 using System.Windows.Ink;
 using Welvaza.WpfUI ;
 using System.Collections.ObjectModel ;
-using Welvaza.MiroZaClassLibrary;
+using MiroZaClassLibrary;
 using Welvaza.MiroZa.Interfaces;
 using Welvaza.MiroZa.ViewModel;
 using Welvaza.MiroZa.Database.DrawingObjects;
@@ -270,7 +270,10 @@ namespace Welvaza.MiroZa.FSControls.Lagekarte
                                 i.Latitude = p.Y;
                                 i.Longitude = p.X;
                                 i.SetStroke(stroke);
+                                this.lvm.AddElement(i);
                             }
+                            // Die Striche stehen jetzt als MapInk in der Karte.
+                            this.DrawingCanvas.Strokes.Clear();
                             this.lvm.UnLockUpdates();
                         }
                         bNone.IsChecked = true;
@@ -298,6 +301,8 @@ namespace Welvaza.MiroZa.FSControls.Lagekarte
                     default:
                         break;
                 }
+                // Nur im Kartenmodus erreicht die Maus die Karte unter der Zeichenfläche.
+                this.DrawingCanvas.IsHitTestVisible = !bNone.IsChecked.Value;
             }
         }
 

@@ -101,3 +101,21 @@ namespace Welvaza.MiroZa.FSControls.Lagekarte
         }
     }
 }
+
+namespace Welvaza.MiroZa.FSControls.Lagekarte
+{
+    using System;
+
+    /// <summary>
+    /// The event arguments object used when a search result is chosen.
+    /// </summary>
+    public sealed class NavigateEventArgs : EventArgs
+    {
+        internal NavigateEventArgs(SearchResult result)
+        {
+            Result = result;
+        }
+
+        public SearchResult Result { get; private set; }
+    }
+}
