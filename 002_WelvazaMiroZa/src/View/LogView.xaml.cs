@@ -53,8 +53,21 @@ namespace Welvaza.MiroZa.View
       dataView.Refresh();
     }
 
+    /// <summary>
+    /// A click on a column header sorts by that column; a second click on the same header reverses
+    /// the order.
+    /// </summary>
     private void results_Click(object sender, RoutedEventArgs e)
     {
+      GridViewColumnHeader header = e.OriginalSource as GridViewColumnHeader;
+      if (header == null || header.Column == null)
+        return;
+      ListSortDirection direction = ListSortDirection.Ascending;
+      if (header == _lastHeaderClicked && _lastDirection == ListSortDirection.Ascending)
+        direction = ListSortDirection.Descending;
+      Sort(((Binding)header.Column.DisplayMemberBinding).Path.Path, direction);
+      _lastHeaderClicked = header;
+      _lastDirection = direction;
     }
   }
 }

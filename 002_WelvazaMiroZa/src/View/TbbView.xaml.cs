@@ -50,7 +50,7 @@ namespace Welvaza.MiroZa.View
       TbbEintrag tbb = TbbList.SelectedItem as TbbEintrag;
       if (tbb != null)
       {
-        if ((tbb.Art == FsEnums.TbbTyp.Ergaenzung) || (tbb.Art == FsEnums.TbbTyp.ManuellErgaenzung))
+        if (tbb.Art == FsEnums.TbbTyp.Ergaenzung)
         {
           MessageBox.Show("Nur manuelle Einträge ergänzen !","elrinia",MessageBoxButton.OK,MessageBoxImage.Information);
         }

@@ -22,9 +22,6 @@ namespace Welvaza.MiroZa.ViewModel
             DisplayName = "TBB";
             model = Model;
             UpdateViewData();
-            // The filter handler is attached to the view made by UpdateViewData here; a later
-            // UpdateViewData makes a new view without it.
-            ViewList.Filter += IsSelectedState;
         }
 
         public void newMeldung()
@@ -112,8 +109,10 @@ namespace Welvaza.MiroZa.ViewModel
         public override void UpdateViewData()
         {
             dataroot = model.GetMeldungen();       
-            // A new view drops the sort, grouping and filter that were set on the previous one.
+            // A new view drops the sort and grouping that were set on the previous one; the
+            // filter is set again.
             viewlist = new ListCollectionView(DataRoot);
+            viewlist.Filter = IsSelectedState;
             OnPropertyChanged("DataRoot");      // bei Änderung Event an UI
             OnPropertyChanged("FlatData"); 	    //             -"-               
             OnPropertyChanged("ViewList");

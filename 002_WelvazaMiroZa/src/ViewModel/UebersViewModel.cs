@@ -154,7 +154,6 @@ namespace Welvaza.MiroZa.ViewModel
                 {
                     lagekarteimg = value;
                     OnPropertyChanged("LagekarteImg");
-                    OnPropertyChanged("LagekarteBmp");
                 }
             }
         }
@@ -189,9 +188,9 @@ namespace Welvaza.MiroZa.ViewModel
             OnPropertyChanged("DataRoot");      // bei Änderung Event an UI
             OnPropertyChanged("Einsatz");
             OnPropertyChanged("GesStaerke");
-            // Tbb and Auftraege are not announced here, so bound views refresh them only on their
-            // own.
             OnPropertyChanged("Etb");
+            OnPropertyChanged("Tbb");
+            OnPropertyChanged("Auftraege");
             OnPropertyChanged("Uebergaben");
             OnPropertyChanged("FlatData"); 		//             -"-               
             OnPropertyChanged("Stand");
