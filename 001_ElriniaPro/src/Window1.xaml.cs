@@ -95,11 +95,11 @@ namespace ElriniaPro
             // Modell erstellen und aus startargument laden
             string[] arg = System.Environment.GetCommandLineArgs();
             // Arguments starting with "-" are switches, and only "-god" is handled. All other
-            // arguments are joined with spaces into the file name.
+            // arguments after the program path are joined with spaces into the file name.
             if (arg.Length > 1)
             {
                 string filename = String.Empty;
-                foreach (string a in arg)
+                foreach (string a in arg.Skip(1))
                 {
                     if (!a.StartsWith("-"))
                     {
@@ -112,7 +112,7 @@ namespace ElriniaPro
                     }
                 }
                 if (filename != "")
-                    this.model = new Welvaza.MiroZa.Model.EinsatzService().LoadFile(filename, "");
+                    this.model = new Welvaza.MiroZa.Model.EinsatzService().LoadFile(filename.Trim(), "");
             }
             else
                 this.model = new Welvaza.MiroZa.Model.EinsatzService();
@@ -127,7 +127,8 @@ namespace ElriniaPro
 
             // Timer mit Standard (min) initialisieren
             this.autoTimer = new System.Timers.Timer(60000) { AutoReset = true };
-            this.autoTimer.Elapsed += this.model.AutoTimerElapsed;
+            // Always the current model, and on the UI thread, where SaveFileDialog and MessageBox run.
+            this.autoTimer.Elapsed += (s, e) => this.Dispatcher.Invoke(new Action(() => this.model.AutoTimerElapsed(s, e)));
             this.autoTimer.Enabled = this.model.isAutoEnabled();
 
             // Statuslampen presetten
@@ -254,8 +255,10 @@ namespace ElriniaPro
                     this.RestoreDockLayout(true, string.Empty);
                     break;
                 case "Layout laden":
+                    this.RestoreDockLayout(false, string.Empty);
                     break;
                 case "Layout sichern":
+                    this.SaveDockLayout(string.Empty);
                     break;
                 default:
                     break;
@@ -324,6 +327,8 @@ namespace ElriniaPro
                 this.model = new EinsatzService();
                 this.mmi = (IEinsatzService)this.model;
                 this.SetViews(false);
+                this.model.ProjectChanged += this.model_ProjectChanged;
+                this.model.MessagesChanged += this.model_MessagesChanged;
                 this.AutoMenuItem.IsEnabled = true;
             }
         }
@@ -496,6 +501,7 @@ namespace ElriniaPro
             this.SetViews(false);
 
             this.model.ProjectChanged += this.model_ProjectChanged;
+            this.model.MessagesChanged += this.model_MessagesChanged;
         }
 
         /// <summary>
@@ -558,6 +564,7 @@ namespace ElriniaPro
                 this.SetViews(false);
 
                 this.model.ProjectChanged += this.model_ProjectChanged;
+                this.model.MessagesChanged += this.model_MessagesChanged;
             }
         }
 
