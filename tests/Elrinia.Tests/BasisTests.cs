@@ -120,6 +120,19 @@ namespace Elrinia.Tests
 		}
 
 		[Fact]
+		public void BildLadenGibtDieDateiFrei()
+		{
+			string datei = Path.Combine(ordner, "bild.png");
+			using (System.Drawing.Bitmap quelle = new System.Drawing.Bitmap(3, 2))
+			{
+				quelle.Save(datei, System.Drawing.Imaging.ImageFormat.Png);
+			}
+			System.Drawing.Image bild = ImageTools.ImageFromFile(datei);
+			File.Delete(datei);
+			Assert.Equal(new System.Drawing.Size(3, 2), bild.Size);
+		}
+
+		[Fact]
 		public void NatuerlicheOrdnung()
 		{
 			AlphanumComparatorFast vergleich = new AlphanumComparatorFast();

@@ -1,15 +1,73 @@
+using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using MiroZaClassLibrary;
 using Xunit;
 
 namespace Elrinia.Tests
 {
 	/// <summary>
-	/// Die Bedienelemente der Lagekarte: Zoomauswahl und Zuschneiden eines eingefügten Bildes.
+	/// Die Bedienelemente der Lagekarte: Zoomauswahl, Zuschneiden eines eingefügten Bildes und
+	/// die Editoren des Eigenschaftenrasters.
 	/// </summary>
 	public class BedienungTests
 	{
+		/// <summary>
+		/// Editordienst des Eigenschaftenrasters, der statt des Benutzers wählt bzw. den Dialog beantwortet.
+		/// </summary>
+		private class Editordienst : IWindowsFormsEditorService, IServiceProvider
+		{
+			public Action<Control> Auswahl;
+			public Func<Form, DialogResult> Dialog;
+
+			public object GetService(Type serviceType)
+			{
+				return serviceType == typeof(IWindowsFormsEditorService) ? this : null;
+			}
+
+			public void DropDownControl(Control control)
+			{
+				Auswahl(control);
+			}
+
+			public void CloseDropDown()
+			{
+			}
+
+			public DialogResult ShowDialog(Form dialog)
+			{
+				return Dialog(dialog);
+			}
+		}
+
+		[Fact]
+		public void LinienartWirdAusDerListeGewaehlt()
+		{
+			Editordienst dienst = new Editordienst { Auswahl = c => ((ListBox)c).SelectedItem = DashStyle.Dot };
+			Assert.Equal(DashStyle.Dot, new DashStyleTypeEditor().EditValue(null, dienst, DashStyle.Solid));
+			Assert.Equal(DashStyle.Dash, new DashStyleTypeEditor().EditValue(null, null, DashStyle.Dash));
+		}
+
+		[Fact]
+		public void TextNurMitOkUebernommen()
+		{
+			string gezeigt = null;
+			Editordienst dienst = new Editordienst();
+			dienst.Dialog = f =>
+			{
+				MiroZaTextEingabe eingabe = (MiroZaTextEingabe)f;
+				gezeigt = eingabe.textBoxUserText.Text;
+				eingabe.textBoxUserText.Text = "Neu";
+				return DialogResult.OK;
+			};
+			Assert.Equal("Neu", new MiroZaTextEingabeUITypeEditor().EditValue(null, dienst, "Alt"));
+			Assert.Equal("Alt", gezeigt);
+			dienst.Dialog = f => DialogResult.Cancel;
+			Assert.Equal("Alt", new MiroZaTextEingabeUITypeEditor().EditValue(null, dienst, "Alt"));
+		}
+
 		[Fact]
 		public void ZoomboxLiefertFaktorFuerStufeUndAnpassen()
 		{
