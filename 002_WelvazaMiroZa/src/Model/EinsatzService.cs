@@ -761,7 +761,7 @@ namespace Welvaza.MiroZa.Model
             {
                 if (this.Daten.ASave)
                 {
-                    if (++autoSaveElapsedCounter == this.Daten.ASaveIntv)
+                    if (++autoSaveElapsedCounter >= this.Daten.ASaveIntv)
                     {
                         SaveFile();
                         autoSaveElapsedCounter = 0;
@@ -769,7 +769,7 @@ namespace Welvaza.MiroZa.Model
                 }
                 if (this.Daten.ABackup)
                 {
-                    if (++autoBackupElapsedCounter == this.Daten.ABackupIntv)
+                    if (++autoBackupElapsedCounter >= this.Daten.ABackupIntv)
                     {
                         try
                         {
