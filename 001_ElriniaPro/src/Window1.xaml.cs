@@ -340,9 +340,7 @@ namespace ElriniaPro
         {
             App.AppLogInterface.AddInformationEntry("Service durch Nutzer ausgewählt.");
             
-            string name = this.mmi.GetRoot().Name;
-
-            if (name == "neues Projekt")
+            if (this.mmi.GetRoot().Name == "neues Projekt")
             {
                 // Yes saves first, No shares the project unsaved, and Cancel aborts without
                 // starting the service.
@@ -352,6 +350,7 @@ namespace ElriniaPro
                 else if (result == MessageBoxResult.Cancel)
                     return;
             }
+            string name = this.mmi.GetRoot().Name;
 
             App.AppLogInterface.AddInformationEntry("comhandler SetService.");
             // The project name is passed to the service as its name, which is why an unsaved

@@ -134,6 +134,7 @@ namespace Welvaza.WCF
                             btestbinding.MaxBufferPoolSize = Int32.MaxValue;
                             btestbinding.MaxBufferSize = Int32.MaxValue;
                             btestbinding.MaxReceivedMessageSize = Int32.MaxValue;
+                            btestbinding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
                             if (ld.cbSaveCon.IsChecked==false)
                             {
                                 btestbinding.Security.Mode = SecurityMode.None;
@@ -142,6 +143,7 @@ namespace Welvaza.WCF
 
                             cf = new DuplexChannelFactory<IEinsatzService>(callback, btestbinding, endpoint);
                             var conn = cf.CreateChannel();
+                            ((ICommunicationObject)conn).Open();
                             cf.Faulted += Cf_Faulted;
 
                             actComMode = WcfComMode.Client;
@@ -215,6 +217,7 @@ namespace Welvaza.WCF
                             btestbinding.MaxBufferPoolSize = Int32.MaxValue;
                             btestbinding.MaxBufferSize = Int32.MaxValue;
                             btestbinding.MaxReceivedMessageSize = Int32.MaxValue;
+                            btestbinding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
                             if (ld.cbSaveCon.IsChecked == false)
                             {
                                 btestbinding.Security.Mode = SecurityMode.None;
