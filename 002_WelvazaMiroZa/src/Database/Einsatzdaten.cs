@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Runtime.Serialization;
 
@@ -16,7 +16,7 @@ namespace Welvaza.MiroZa.Database
         #region private Felder
 
         string leiter = string.Empty;
-        List<string> uebergabe = new List<string>();
+        ObservableCollection<string> uebergabe = new ObservableCollection<string>();
         bool aEtbP;
         bool aEtbL;
         bool aEtbA;
@@ -44,10 +44,10 @@ namespace Welvaza.MiroZa.Database
         /// Protokoll der Übergaben der Einsatzleitung
         /// </summary>
         [DataMember]
-        public List<string> Uebergabe
+        public ObservableCollection<string> Uebergabe
         {
             get { return uebergabe; }
-            set { uebergabe = value ?? new List<string>(); OnPropertyChanged("Uebergabe"); }
+            set { uebergabe = value ?? new ObservableCollection<string>(); OnPropertyChanged("Uebergabe"); }
         }
 
         /// <summary>

@@ -459,10 +459,13 @@ namespace Welvaza.MiroZa.Database
 
         /// <summary>
         /// Walks up the Parent chain, and only the root object (no parent) raises ChildChanged.
-        /// Subscribers on inner nodes never receive it.
+        /// Subscribers on inner nodes never receive it. A change of Childs or Staerke raises
+        /// GesamtStaerke on every object along the way, so the shown totals follow.
         /// </summary>
         private void NotifyChildChanged(int index, string propertyname)
         {
+            if ((propertyname == "Childs" || propertyname == "Staerke") && PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs("GesamtStaerke"));
             if (parent != null) parent.NotifyChildChanged(index, propertyname);
             else
             {

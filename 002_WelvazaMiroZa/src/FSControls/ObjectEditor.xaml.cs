@@ -178,9 +178,8 @@ namespace Welvaza.MiroZa.FSControls
         }
         private void ObjectPresenter_KeyUp(object sender, KeyEventArgs e)
         {
-            // Delete only applies to orders, and the key must come from a ListViewItem, or the
-            // cast yields null and throws.
-            if (e.Key == Key.Delete && tmpEditObject.GetType() == typeof(Auftrag))
+            // Delete only applies to orders, and only a key from a ListViewItem removes a recipient.
+            if (e.Key == Key.Delete && tmpEditObject.GetType() == typeof(Auftrag) && e.OriginalSource is ListViewItem)
             {
                 TaktischesElement targ = (e.OriginalSource as ListViewItem).DataContext as TaktischesElement;
                 if (targ != null)

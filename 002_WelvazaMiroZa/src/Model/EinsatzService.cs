@@ -746,6 +746,7 @@ namespace Welvaza.MiroZa.Model
         private void AddAutoEtbEntry(string inhalt, string entryname)
         {
             EtbEintrag ETBentry = new EtbEintrag();
+            ETBentry.Index = this.GetNextIndex();
             ETBentry.Nummer = ++etbindex;
             ETBentry.Art = FsEnums.EtbTyp.Automatisch;
             ETBentry.Status = FsEnums.EtbEntryState.erstellt.ToString();
@@ -1020,6 +1021,7 @@ namespace Welvaza.MiroZa.Model
             }
             this.raiseModelChangedClient(null);
             this.OnPropertyChanged("Changed");
+            this.OnPropertyChanged("Daten");
         }
 
         protected virtual void OnClientsChanged()
