@@ -316,6 +316,22 @@ namespace Welvaza.MiroZa.Database
             set { imgsize = value; }
         }
 
+        private static System.Drawing.Bitmap missingBitmap;
+
+        /// <summary>
+        /// Die Bitmap zum Zeichnen: ohne Bitmap der Platzhalter missing.png, auf den auch Image zurückfällt.
+        /// </summary>
+        private System.Drawing.Bitmap DrawBitmap
+        {
+            get
+            {
+                if (this.Bitmap != null) return this.Bitmap;
+                if (missingBitmap == null)
+                    missingBitmap = new System.Drawing.Bitmap(System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/Welvaza.MiroZa;component/Resources/missing.png")).Stream);
+                return missingBitmap;
+            }
+        }
+
         private System.Drawing.Image theimage;
         public System.Drawing.Image theImage
         {
@@ -323,7 +339,7 @@ namespace Welvaza.MiroZa.Database
             {
                 // The working image is a lazily created clone of the bitmap, so rotating and
                 // resizing change only the copy and the original stays available for rescaling.
-                if (theimage == null) theimage = (System.Drawing.Image)this.bitmap.Clone();
+                if (theimage == null) theimage = (System.Drawing.Image)this.DrawBitmap.Clone();
                 return theimage;
             }
             set { theimage = value; }
@@ -548,7 +564,7 @@ namespace Welvaza.MiroZa.Database
             System.Drawing.Rectangle r = new System.Drawing.Rectangle();
             // The hit rectangle uses the original bitmap size times imgsize, not the size of the
             // rotated or resized working image.
-            r.Size = this.Bitmap.Size;
+            r.Size = this.DrawBitmap.Size;
             r.Height = (int)((float)r.Height * this.imgsize);
             r.Width = (int)((float)r.Width * this.imgsize);
             r.Location = (Point)this.position;
@@ -579,9 +595,9 @@ namespace Welvaza.MiroZa.Database
             s.Height = s.Height + pt.Y;
 
             // If the size equals the original size, an unscaled copy is taken to avoid resampling.
-            if (s == this.Bitmap.Size)
+            if (s == this.DrawBitmap.Size)
             {
-                img = new System.Drawing.Bitmap(this.Bitmap);
+                img = new System.Drawing.Bitmap(this.DrawBitmap);
             }
             else
             {
@@ -589,7 +605,7 @@ namespace Welvaza.MiroZa.Database
                 // 10.
                 if (s.Height < 10) s.Height = 10;
                 if (s.Width < 10) s.Width = 10;
-                img = new System.Drawing.Bitmap(this.Bitmap, s);
+                img = new System.Drawing.Bitmap(this.DrawBitmap, s);
             }
             this.theImage = img;
             // A rebuilt image starts unrotated, so the stored quarter turns are applied again.
@@ -652,7 +668,7 @@ namespace Welvaza.MiroZa.Database
 
         public System.Drawing.Size getOrigSize()
         {
-            return this.Bitmap.Size;
+            return this.DrawBitmap.Size;
         }
 
         public int getOrderNo()

@@ -1406,10 +1406,12 @@ namespace Welvaza.MiroZa.View
 					}
 				}
 				Welvaza.MiroZa.Database.TaktischesElement element = (Welvaza.MiroZa.Database.TaktischesElement)e.Data.GetData(typeof(Welvaza.MiroZa.Database.TaktischesElement));
-				// The coordinates handed to the view model are read after setPoint has placed the
-				// element at the drop point.
-				element.setPoint(dropPoint);
+				// The dropped element is a copy: the model places it on this map, then the copy
+				// with the drop point replaces it, as a move on this map does.
+				element.Position = dropPoint;
+				element.MapNumber = this.MapId;
 				this.lvm.AddObjectToMap(drawable.Index, this.MapId, new System.Windows.Point(element.Longitude, element.Latitude));
+				this.ProjectChanged(this, new ArrayList { element });
 			}
 			else
 			{

@@ -255,9 +255,6 @@ namespace Welvaza.MiroZa.ViewModel
                 }
             }
             model.ViewObjectsChanged(send);
-            // Set after the model call, so a notification raised during ViewObjectsChanged is
-            // still processed, and the next one is skipped.
-            ignoreUpdate = true;
         }        
 
         void Oldlk_TactObjectAdded(object sender, MiroZaClassLibrary.MiroZaZeichen theZeichen, int mapId, float imgSize)
@@ -277,8 +274,6 @@ namespace Welvaza.MiroZa.ViewModel
                 vdo.MapNumber = graphObject.getMapId();
                 model.AddElement(vdo, null);
             }
-
-            ignoreUpdate = true;
         }
 
         void Oldlk_ObjectDeleted(object sender, ArrayList elements)
@@ -296,8 +291,6 @@ namespace Welvaza.MiroZa.ViewModel
                 }
             }
             model.RemoveViewObjects(send);
-            
-            ignoreUpdate = true;
         }
         void Oldlk_MapUpdated(object sender, System.Drawing.Bitmap theMap)
         {
