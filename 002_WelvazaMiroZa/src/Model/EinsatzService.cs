@@ -764,14 +764,15 @@ namespace Welvaza.MiroZa.Model
                 {
                     if (++autoSaveElapsedCounter >= this.Daten.ASaveIntv)
                     {
-                        SaveFile();
                         autoSaveElapsedCounter = 0;
+                        SaveFile();
                     }
                 }
                 if (this.Daten.ABackup)
                 {
                     if (++autoBackupElapsedCounter >= this.Daten.ABackupIntv)
                     {
+                        autoBackupElapsedCounter = 0;
                         try
                         {
                             File.Copy(
@@ -782,7 +783,6 @@ namespace Welvaza.MiroZa.Model
                         {
                             MessageBox.Show("Backup konnte nicht erstellt werden:\r\n" + ex.Message, "elrinia", MessageBoxButton.OK, MessageBoxImage.Hand);
                         }
-                        autoBackupElapsedCounter = 0;
                     }
                 }
             }

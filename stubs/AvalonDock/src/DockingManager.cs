@@ -66,6 +66,12 @@ namespace Xceed.Wpf.AvalonDock
                         tabControl.Items.Add(tab);
                     }
                     AddCell(grid, tabControl, horizontal, pane.DockSize);
+                    LayoutAnchorablePane anchorablePane = pane as LayoutAnchorablePane;
+                    if (anchorablePane != null)
+                    {
+                        // The width set with the splitters goes back into the pane, so a saved layout keeps it.
+                        tabControl.SizeChanged += delegate { anchorablePane.DockWidth = new GridLength(horizontal ? tabControl.ActualWidth : tabControl.ActualHeight); };
+                    }
                 }
             }
             Content = grid;
