@@ -39,13 +39,11 @@ namespace ElriniaPro
                 Exception error = new Exception();
                 error = e.Exception;
                 while (error.InnerException != null) error = error.InnerException;
-                // Handled is set only when the entry was written; otherwise, and whenever logging
-                // is off, WPF treats the exception as unhandled and the process ends.
-                if (AppLogInterface.AddExceptionEntry(error))
-                {
-                    e.Handled = true;
-                }
+                AppLogInterface.AddExceptionEntry(error);
             }
+            // Handled also when logging is off or the entry could not be written, so the user
+            // can save as the message asks.
+            e.Handled = true;
         }
 
 		#endregion

@@ -74,16 +74,6 @@ namespace ElriniaPro
                     key.SetValue("footer", "www.einsatzleitung.example&bSeite &p von &P");
                     key.SetValue("header", "elrinia - Berichte&b&w&b&D");
 
-                    if (this.oldFooter != null)
-                        key.SetValue("footer", this.oldFooter);
-                    else
-                        key.SetValue("footer", "");
-
-                    if (this.oldHeader != null)
-                        key.SetValue("header", this.oldHeader);
-                    else
-                        key.SetValue("header", "");
-
                     key.Close();
                 }
             }
@@ -197,17 +187,18 @@ namespace ElriniaPro
                 this.SetOffline();
                 this.model = new EinsatzService();
             }
-            else if (this.comhandler.ActComMode == WcfComMode.Service)
-            {
-                this.SetOffline();
-            }
 
             // CheckSave returning false means the user cancelled. Closing stops here, and the
-            // registry values and timer are left alone so the window stays usable.
+            // registry values, timer and a running service are left alone so the window stays usable.
             if (this.model != null && !this.model.CheckSave())
             {
                 e.Cancel = true;
                 return;
+            }
+
+            if (this.comhandler.ActComMode == WcfComMode.Service)
+            {
+                this.SetOffline();
             }
 
             // Only values that existed at startup are written back. A missing value stays as the
@@ -399,10 +390,9 @@ namespace ElriniaPro
                 {
                     App.AppLogInterface.AddInformationEntry("Fehler subscribe --> comhandler SetOffline.");
                     MessageBox.Show("Verbindungsanfrage fehlgeschlagen.\r\n Anfrage abgelehnt oder falsche Anmelde-Daten.", "elrinia");
-                    // On rejection, mmi is pointed back at a new local model so no view keeps
-                    // using the rejected proxy.
+                    // On rejection, mmi is pointed back at the local model, which the views still
+                    // show, so the project stays open and nothing uses the rejected proxy.
                     this.comhandler.SetOffline();
-                    this.model = new EinsatzService();
                     this.mmi = (IEinsatzService)this.model;
                     this.ComStateChanged(this.comhandler.ActComMode.ToString(), System.Environment.UserName);
                 }

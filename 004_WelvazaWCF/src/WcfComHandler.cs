@@ -94,7 +94,11 @@ namespace Welvaza.WCF
             {
                 if (servicehost != null && servicehost.State != CommunicationState.Closed)
                 {
-                    servicehost.Close();
+                    // Close throws on a faulted host, so that one is aborted.
+                    if (servicehost.State == CommunicationState.Faulted)
+                        servicehost.Abort();
+                    else
+                        servicehost.Close();
                     servicehost = null;
                 }
                 if (cf != null && cf.State != CommunicationState.Closed)
