@@ -122,9 +122,9 @@ namespace Welvaza.MiroZa.Database
             }
             set
             {
-                // As in EtbEintrag, the "Auftrag n:" prefix from the getter is cut off at the last
-                // colon, so a Name that was read can be written back without doubling the prefix.
-                base.Name = value.Remove(0, value.LastIndexOf(":") + 1).TrimStart(' ');
+                // As in EtbEintrag, only the "Auftrag n:" prefix from the getter is cut off, so a
+                // Name that was read can be written back without doubling the prefix.
+                base.Name = System.Text.RegularExpressions.Regex.Replace(value, @"^Auftrag -?\d+:", "").TrimStart(' ');
             }
         }
 

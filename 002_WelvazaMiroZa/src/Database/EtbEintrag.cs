@@ -107,10 +107,9 @@ namespace Welvaza.MiroZa.Database
             }
             set
             {
-                 // Everything up to and including the last colon is removed, so "Eintrag 3: Brand"
-                 // stores "Brand". Text without a colon is kept whole, and a user name that itself
-                 // contains a colon loses its leading part.
-                 base.Name = value.Remove(0, value.LastIndexOf(":") + 1).TrimStart(' ');
+                 // Only the prefix "Eintrag n:" is removed, so "Eintrag 3: Brand: Nord" stores
+                 // "Brand: Nord". Text without the prefix is kept whole.
+                 base.Name = System.Text.RegularExpressions.Regex.Replace(value, @"^Eintrag -?\d+:", "").TrimStart(' ');
             }
         }
 

@@ -486,11 +486,11 @@ namespace Welvaza.MiroZa.Database
         /// <param name="propertyName">Name der geänderten Eigenschaft</param>
         protected virtual void OnPropertyChanged(string propertyName)
         {
-            // Every property change except Changed and IsLocked marks the object as changed, so
-            // selecting a node, moving it or setting its Index or Image also counts as an edit.
-            // Changed is excluded so that ResetChanged can clear the flag without setting it
-            // again.
-            if (propertyName != "Changed" && propertyName != "IsLocked") changed = true;
+            // Every property change except Changed, IsLocked and IsSelected marks the object as
+            // changed, so moving a node or setting its Index or Image also counts as an edit, but
+            // selecting it does not. Changed is excluded so that ResetChanged can clear the flag
+            // without setting it again.
+            if (propertyName != "Changed" && propertyName != "IsLocked" && propertyName != "IsSelected") changed = true;
 
             var handler = PropertyChanged;
             if (handler != null)
@@ -557,7 +557,14 @@ namespace Welvaza.MiroZa.Database
                 return true;
             }
 
-            public event EventHandler CanExecuteChanged;
+            /// <summary>
+            /// Tied to the requery of WPF, so a bound button follows a change of IsLocked.
+            /// </summary>
+            public event EventHandler CanExecuteChanged
+            {
+                add { CommandManager.RequerySuggested += value; }
+                remove { CommandManager.RequerySuggested -= value; }
+            }
 
             public void Execute(object parameter)
             {

@@ -127,7 +127,7 @@ namespace Welvaza.MiroZa.Database
             set
             {
                 // Wie beim EtbEintrag wird das Präfix "Meldung n:" beim Schreiben wieder abgeschnitten.
-                base.Name = value.Remove(0, value.LastIndexOf(":") + 1).TrimStart(' ');
+                base.Name = System.Text.RegularExpressions.Regex.Replace(value, @"^Meldung -?\d+:", "").TrimStart(' ');
             }
         }
 

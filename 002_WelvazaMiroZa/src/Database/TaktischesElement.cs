@@ -221,10 +221,8 @@ namespace Welvaza.MiroZa.Database
             Staerke mystaerke = new Staerke();
             foreach (TaktischesElement te in Childs)
             {
-                // Each child adds only its own children's totals, never its own Staerke, so for a
-                // two-level tree this returns zero. GetGesamtStaerke therefore contains only the
-                // top element's strength plus that same recursion.
-                mystaerke += te.GetChildStaerke();
+                // Each child adds its own Staerke and that of its children.
+                mystaerke += te.GetGesamtStaerke();
             }
             return mystaerke;
         }
@@ -414,21 +412,21 @@ namespace Welvaza.MiroZa.Database
 
                         r = new System.Drawing.Rectangle(point, s5);
                         g.FillRectangle(bWhite, r);
-                        g.DrawRectangle(new System.Drawing.Pen(bBlack), r);
+                        g.DrawRectangle(System.Drawing.Pens.Black, r);
                         s5 = s1;
                         point.X = (int)(this.position.X - s5.Width - 3f);
                         // The left and right labels are vertically centred on the scaled image,
                         // with the same offset of 5 as the frame.
                         point.Y = (int)(this.position.Y + 5 + (this.theImage.Height * imgsize / 2) - (s5.Height / 2));
-                        g.DrawString(msg, sysFont, new System.Drawing.SolidBrush(clr), (PointF)point);
+                        g.DrawString(msg, sysFont, bBlack, (PointF)point);
                         s5 = s2;
                         point.X = (int)(this.position.X + (this.theImage.Width * imgsize / 2) - (s5.Width / 2));
                         point.Y = (int)(this.position.Y + (this.theImage.Height * imgsize) + 3f);
-                        g.DrawString(msg2, sysFont, new System.Drawing.SolidBrush(clr), (PointF)point);
+                        g.DrawString(msg2, sysFont, bBlack, (PointF)point);
                         s5 = s3;
                         point.X = (int)(this.position.X + (this.theImage.Width * imgsize) + 3f);
                         point.Y = (int)(this.position.Y + 5 + (this.theImage.Height * imgsize / 2) - (s5.Height / 2));
-                        g.DrawString(msg3, sysFont, new System.Drawing.SolidBrush(clr), (PointF)point);
+                        g.DrawString(msg3, sysFont, bBlack, (PointF)point);
 
 
                     }
@@ -440,11 +438,10 @@ namespace Welvaza.MiroZa.Database
                         // calculate margins
                         Size s = System.Drawing.Size.Round(g.MeasureString(msg, sysFont));
                         s.Height += (int)(this.theImage.Height * imgsize) + 10;
-                        // This compares with the unscaled image width, while the height above uses
-                        // the scaled height.
-                        if (s.Width <= this.theImage.Width)
+                        // Like the height above, the width compares with the scaled image.
+                        if (s.Width <= (int)(this.theImage.Width * imgsize))
                         {
-                            s.Width = this.theImage.Width + 10;
+                            s.Width = (int)(this.theImage.Width * imgsize) + 10;
                             point = this.position;
                             point.X -= 5; point.Y -= 5;
                         }
@@ -459,13 +456,16 @@ namespace Welvaza.MiroZa.Database
                         // define rectangle and point
                         r = new System.Drawing.Rectangle(point, s);
                         g.FillRectangle(bWhite, r);
-                        g.DrawRectangle(new System.Drawing.Pen(bBlack), r);
+                        g.DrawRectangle(System.Drawing.Pens.Black, r);
                         point.X = this.position.X;
                         point.Y = (this.position.Y + (int)(this.theImage.Height * imgsize) + 3);
 
                         g.DrawString(msg, sysFont, (System.Drawing.Brush)bBlack, point);
                     }
-                    
+                    // Drawn on every paint, so font and brushes are released at once.
+                    sysFont.Dispose();
+                    bWhite.Dispose();
+                    bBlack.Dispose();
                 }
                 // The image is drawn after the label frame, so the white box never covers it.
                 g.DrawImage(this.theImage, position.X, position.Y, theImage.Width * this.imgsize, theImage.Height * this.imgsize);
@@ -474,8 +474,9 @@ namespace Welvaza.MiroZa.Database
                 {
                     // The blue frame and the corner square of a selected element mark where it can
                     // be dragged and resized.
-                    g.DrawRectangle(new System.Drawing.Pen(Color.Blue, 2), this.position.X, this.position.Y, this.theImage.Width * this.imgsize, this.theImage.Height * this.imgsize);
-                    g.FillRectangle(new System.Drawing.SolidBrush(Color.Blue), this.position.X, this.position.Y , 5, 5);
+                    using (System.Drawing.Pen pBlue = new System.Drawing.Pen(Color.Blue, 2))
+                        g.DrawRectangle(pBlue, this.position.X, this.position.Y, this.theImage.Width * this.imgsize, this.theImage.Height * this.imgsize);
+                    g.FillRectangle(System.Drawing.Brushes.Blue, this.position.X, this.position.Y , 5, 5);
                 }
             }
 
@@ -527,13 +528,16 @@ namespace Welvaza.MiroZa.Database
                 // The offsY margin is added again here, although the base position already comes
                 // from this.position without the offset.
                 point.Y += (int)(this.theImage.Height * this.imgsize) + 5 + offsY;
-                point.X += this.theImage.Width / 2 - (s.Width / 2) + offsX;
+                point.X += (int)(this.theImage.Width * this.imgsize) / 2 - (s.Width / 2) + offsX;
                 r = new System.Drawing.Rectangle(point, s);
                 g.FillRectangle(bWhite, r);
-                g.DrawRectangle(new System.Drawing.Pen(bBlack), r);
+                g.DrawRectangle(System.Drawing.Pens.Black, r);
                 point.X += 2; point.Y += 2;
 
                 g.DrawString(msg, sysFont, (System.Drawing.Brush)bBlack, (PointF)point);
+                sysFont.Dispose();
+                bWhite.Dispose();
+                bBlack.Dispose();
             }
         }
 
@@ -562,9 +566,8 @@ namespace Welvaza.MiroZa.Database
         public System.Drawing.Rectangle getRect()
         {
             System.Drawing.Rectangle r = new System.Drawing.Rectangle();
-            // The hit rectangle uses the original bitmap size times imgsize, not the size of the
-            // rotated or resized working image.
-            r.Size = this.DrawBitmap.Size;
+            // The hit rectangle is the drawn one: the rotated or resized working image times imgsize.
+            r.Size = this.theImage.Size;
             r.Height = (int)((float)r.Height * this.imgsize);
             r.Width = (int)((float)r.Width * this.imgsize);
             r.Location = (Point)this.position;
@@ -593,6 +596,9 @@ namespace Welvaza.MiroZa.Database
             System.Drawing.Size s = this.theImage.Size;
             s.Width = s.Width + pt.X;
             s.Height = s.Height + pt.Y;
+            // After an odd number of quarter turns the working image lies across, so the unrotated
+            // bitmap gets the sides swapped and has the new size once it is turned again.
+            if (this.flipCount % 2 == 1) s = new System.Drawing.Size(s.Height, s.Width);
 
             // If the size equals the original size, an unscaled copy is taken to avoid resampling.
             if (s == this.DrawBitmap.Size)
@@ -607,6 +613,8 @@ namespace Welvaza.MiroZa.Database
                 if (s.Width < 10) s.Width = 10;
                 img = new System.Drawing.Bitmap(this.DrawBitmap, s);
             }
+            // The replaced working image is released, as resize runs on every drag step.
+            this.theimage.Dispose();
             this.theImage = img;
             // A rebuilt image starts unrotated, so the stored quarter turns are applied again.
             for (int i = 0; i < this.flipCount; i++)

@@ -78,7 +78,7 @@ namespace Welvaza.MiroZa.Database
             set
             {
                 // Wie beim EtbEintrag wird das Präfix "Eintrag n:" beim Schreiben wieder abgeschnitten.
-                base.Name = value.Remove(0, value.LastIndexOf(":") + 1).TrimStart(' ');
+                base.Name = System.Text.RegularExpressions.Regex.Replace(value, @"^Eintrag -?\d+:", "").TrimStart(' ');
             }
         }
 

@@ -61,13 +61,14 @@ namespace Welvaza.MiroZa.FSControls
 
         /// <summary>
         /// Without a model the object is edited in place with no lock or name check; the caller
-        /// reads DialogResult.
+        /// reads DialogResult. An unedited copy keeps the original values, as for the handover.
         /// </summary>
         public ObjectEditor(FsBaseObject Object)
         {
             // Window initialisieren
             InitializeComponent();
             model = null;
+            oldObject = (FsBaseObject)Object.Clone();
             tmpEditObject = Object;
 
             // Daten festmachen

@@ -27,8 +27,8 @@ namespace Welvaza.MiroZa.Helper
             if (tmp == FsEnums.AuftragState.Erledigt.ToString())
                 return new LinearGradientBrush(System.Windows.Media.Colors.Green, System.Windows.Media.Colors.Transparent, 90d);
 
-            // The fallback returns a Color, not a Brush, unlike the other branches.
-            return System.Windows.Media.Colors.Black;
+            // Like the other branches, the fallback is a Brush.
+            return System.Windows.Media.Brushes.Black;
         }
 
         public object ConvertBack(object value, Type targetType,

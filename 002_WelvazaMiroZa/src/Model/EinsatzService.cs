@@ -667,6 +667,7 @@ namespace Welvaza.MiroZa.Model
                     (dragnode.Parent != null) &&
                     (targetnode != null) &&
                     (dragnode != targetnode) &&
+                    (dragnode.GetElementByIndex(targetnode.Index) == null) &&
                     (dragnode.Parent != targetnode))
                 {
                     message = dragnode.Parent.Name;

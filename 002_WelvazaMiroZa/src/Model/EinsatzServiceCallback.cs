@@ -19,7 +19,7 @@ namespace Welvaza.MiroZa.Model
             DispatcherSynchronizationContext syncContext = new DispatcherSynchronizationContext(Application.Current.Dispatcher);
             SendOrPostCallback eventRaiser = (state) =>
             {
-                OnServiceModelChanged(this, state as mod.Database.FsBaseObject);
+                OnServiceModelChanged?.Invoke(this, state as mod.Database.FsBaseObject);
             };
             // Post returns at once; listeners run later on the UI thread.
             syncContext.Post(eventRaiser, fsbo);

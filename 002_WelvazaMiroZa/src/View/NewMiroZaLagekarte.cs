@@ -1225,10 +1225,9 @@ namespace Welvaza.MiroZa.View
 							{
 								// The drag delta is divided by the item's image size before
 								// resize. For example, a 30 unit drag on an item at 1.5 becomes
-								// 20.
-								targetPoint.X = (int)(targetPoint.X / item.getImgSize());
-								targetPoint.Y = (int)(targetPoint.Y / item.getImgSize());
-								item.resize(this.targetPoint, this.bstrPoint);
+								// 20. Each item divides the shared delta for itself.
+								Point itemPoint = new Point((int)(targetPoint.X / item.getImgSize()), (int)(targetPoint.Y / item.getImgSize()));
+								item.resize(itemPoint, this.bstrPoint);
 								// add shape to local arraylist for resize history
 								this.tmpShapeList.Add(item);
 								shapesMoved = true;
@@ -1938,7 +1937,7 @@ namespace Welvaza.MiroZa.View
 		{
 			// save bitmap
 			System.Windows.Forms.SaveFileDialog saveDlg = new SaveFileDialog();
-			saveDlg.InitialDirectory = System.Environment.SpecialFolder.Personal.ToString();
+			saveDlg.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 			saveDlg.FileName = "Lagekarte";
 			saveDlg.Filter = "Bilddatei (*.jgp)|*.jpg";
 			if (saveDlg.ShowDialog() == DialogResult.OK)
@@ -2354,7 +2353,7 @@ namespace Welvaza.MiroZa.View
 			Bitmap image = new Bitmap((int)(panelMap.Width / this.zoom), (int)(panelMap.Height / this.zoom));
 			Graphics IBckGr = Graphics.FromImage(image);
 			// sets background light gray
-			IBckGr.FillRectangle(new SolidBrush(Color.LightGray), 0, 0, image.Width, image.Height);
+			IBckGr.FillRectangle(Brushes.LightGray, 0, 0, image.Width, image.Height);
 			//print project to bitmap
 			IEnumerator enumerator = project.GetEnumerator();
 			while (enumerator.MoveNext())
@@ -2395,6 +2394,10 @@ namespace Welvaza.MiroZa.View
 
 			Rectangle rect1 = new Rectangle(point1, size1);
 			IBckGr.DrawRectangle(pen1, rect1);
+			// Called on every paint, so pen and graphics are released at once.
+			pen1.Dispose();
+			IBckGr.Dispose();
+			graph.Dispose();
 
 			return image;
 		}
@@ -2439,7 +2442,7 @@ namespace Welvaza.MiroZa.View
 				Bitmap image = new Bitmap((int)(panelMap.Width / this.zoom), (int)(panelMap.Height / this.zoom));
 				Graphics IBckGr = Graphics.FromImage(image);
 				// sets background white
-				IBckGr.FillRectangle(new SolidBrush(Color.White), 0, 0, image.Width, image.Height);
+				IBckGr.FillRectangle(Brushes.White, 0, 0, image.Width, image.Height);
 				//print project to bitmap
 				IEnumerator enumerator = project.GetEnumerator();
 				while (enumerator.MoveNext())
@@ -2451,6 +2454,8 @@ namespace Welvaza.MiroZa.View
 				System.Drawing.Imaging.PixelFormat format = image.PixelFormat;
 				// Bitmap.Clone needs tmpRect to lie inside the rendered bitmap.
 				Bitmap partofmap = image.Clone(this.tmpRect, format);
+				IBckGr.Dispose();
+				image.Dispose();
 
 				// print the image
 				Rectangle printAreaRect = new Rectangle();
@@ -2499,6 +2504,9 @@ namespace Welvaza.MiroZa.View
 				}
 				
 				g.DrawImage(partofmap, printpos);
+				partofmap.Dispose();
+				infoFont.Dispose();
+				infoBrush.Dispose();
 			}
 		}
 

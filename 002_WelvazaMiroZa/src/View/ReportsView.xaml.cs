@@ -56,6 +56,8 @@ namespace Welvaza.MiroZa.View
 
     private void Print_Click(object sender, RoutedEventArgs e)
     {
+      // Before the first refresh there is no report tab to print.
+      if (ReportTabs.SelectedContent == null) return;
       // Assumes each report tab's content is a WindowsFormsHost wrapping a WinForms WebBrowser;
       // any other content makes this cast throw.
       System.Windows.Forms.WebBrowser webcontrol = (System.Windows.Forms.WebBrowser)((System.Windows.Forms.Integration.WindowsFormsHost)ReportTabs.SelectedContent).Child;
@@ -81,6 +83,7 @@ namespace Welvaza.MiroZa.View
     /// </summary>
     private void PrintPreview_Click(object sender, RoutedEventArgs e)
     {
+      if (ReportTabs.SelectedContent == null) return;
       System.Windows.Forms.WebBrowser webcontrol = (System.Windows.Forms.WebBrowser)((System.Windows.Forms.Integration.WindowsFormsHost)ReportTabs.SelectedContent).Child;
       using (RegistryKey registrykey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Internet Explorer\PageSetup", true))
       {

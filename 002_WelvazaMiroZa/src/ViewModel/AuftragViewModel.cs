@@ -18,9 +18,8 @@ namespace Welvaza.MiroZa.ViewModel
         public override void UpdateViewData()
         {
             dataroot = model.GetAuftraege();
-            // A new view starts with no sort, grouping or filter, so these settings do not survive
-            // a refresh even though actFilter keeps its value.
-            viewlist = new System.Windows.Data.ListCollectionView(DataRoot);
+            // The new view keeps the sort, grouping and filter of the previous one.
+            viewlist = NewViewList();
             OnPropertyChanged("DataRoot");
             OnPropertyChanged("FlatData");
             OnPropertyChanged("ViewList");

@@ -18,7 +18,7 @@ namespace Welvaza.MiroZa.ViewModel
         public override void UpdateViewData()
         {
             dataroot = model.GetEtb();
-            viewlist = new System.Windows.Data.ListCollectionView(DataRoot);
+            viewlist = NewViewList();
             OnPropertyChanged("DataRoot");
             OnPropertyChanged("FlatData");
             OnPropertyChanged("ViewList");

@@ -109,9 +109,9 @@ namespace Welvaza.MiroZa.ViewModel
         public override void UpdateViewData()
         {
             dataroot = model.GetMeldungen();       
-            // A new view drops the sort and grouping that were set on the previous one; the
-            // filter is set again.
-            viewlist = new ListCollectionView(DataRoot);
+            // The new view keeps the sort and grouping of the previous one; the filter is set
+            // again.
+            viewlist = NewViewList();
             viewlist.Filter = IsSelectedState;
             OnPropertyChanged("DataRoot");      // bei Änderung Event an UI
             OnPropertyChanged("FlatData"); 	    //             -"-               

@@ -107,6 +107,7 @@ namespace Welvaza.MiroZa.ViewModel
             OnPropertyChanged("NewData");       // neuen Datensatz kennzeichnen
             OnPropertyChanged("DataTime");
             OnPropertyChanged("DataDay");
+            OnPropertyChanged("LastChange");
             OnPropertyChanged("MainTabs");
         }
 
@@ -181,6 +182,9 @@ namespace Welvaza.MiroZa.ViewModel
 
         private void CreateTabs()
         {
+            // The browsers of the replaced tabs are released with their hosts.
+            foreach (TabItem tab in this.maintabs)
+                ((System.Windows.Forms.Integration.WindowsFormsHost)tab.Content).Dispose();
             this.maintabs.Clear();
             
             TabItem tempTabItem;
@@ -191,8 +195,6 @@ namespace Welvaza.MiroZa.ViewModel
                 tempTabItem = new TabItem();
 
                 tempWeb = new System.Windows.Forms.WebBrowser();
-                // Each refresh creates new browser controls; the old ones stay only in the cleared
-                // tab list.
                 tempWeb.DocumentText = file;
                 System.Windows.Forms.Integration.WindowsFormsHost host = new System.Windows.Forms.Integration.WindowsFormsHost();
                 host.Child = tempWeb;

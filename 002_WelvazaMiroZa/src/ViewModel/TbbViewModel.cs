@@ -107,8 +107,8 @@ namespace Welvaza.MiroZa.ViewModel
         public override void UpdateViewData()
         {
             dataroot = model.GetTbb();       
-            // A new view drops the sort, grouping and filter that were set on the previous one.
-            viewlist = new ListCollectionView(DataRoot);
+            // The new view keeps the sort, grouping and filter of the previous one.
+            viewlist = NewViewList();
             OnPropertyChanged("DataRoot");      // bei Änderung Event an UI
             OnPropertyChanged("FlatData"); 	    //             -"-               
             OnPropertyChanged("ViewList");

@@ -67,6 +67,21 @@ namespace Welvaza.MiroZa.ViewModel
                 return viewlist; 
             }
         }
+        /// <summary>
+        /// Neue Ansicht über DataRoot, die Filter, Sortierung und Gruppierung der bisherigen übernimmt.
+        /// </summary>
+        protected ListCollectionView NewViewList()
+        {
+            ListCollectionView neu = new ListCollectionView(this.DataRoot);
+            if (viewlist != null)
+            {
+                neu.Filter = viewlist.Filter;
+                if (viewlist.CustomSort != null) neu.CustomSort = viewlist.CustomSort;
+                foreach (System.ComponentModel.GroupDescription gruppe in viewlist.GroupDescriptions) neu.GroupDescriptions.Add(gruppe);
+            }
+            return neu;
+        }
+
         public IEinsatzService Model
         {
             get { return model; }

@@ -134,10 +134,10 @@ namespace Welvaza.MiroZa.Database.DrawingObjects
 
         public override string  Name
         {
-	        // Appending the Index makes each line's name distinct; the setter stores the value
-	        // without it, so a Name that was read and written back gains a second index.
+	        // Appending the Index makes each line's name distinct; the setter takes an appended
+	        // Index off again, so a Name that was read can be written back unchanged.
 	        get {return base.Name + Index.ToString();} 
-	        set {base.Name = value;} 
+	        set {base.Name = value.EndsWith(Index.ToString()) ? value.Substring(0, value.Length - Index.ToString().Length) : value;} 
         }
 	
         #endregion

@@ -44,8 +44,10 @@ namespace Welvaza.MiroZa.FSControls.Lagekarte
         {
             TileGenerator.CacheFolder = "Resources\\ImageCache";
             // TileGenerator is static, so this event can be raised from a download thread. The
-            // handler below moves itself onto the UI thread.
-            TileGenerator.ImageDownloadingProgress += new EventHandler<System.Windows.Media.Imaging.DownloadProgressEventArgs>(OnImageDownloadingProgress);
+            // handler below moves itself onto the UI thread. It is held only while the control is
+            // loaded, so a replaced map control is not kept alive by the static event.
+            this.Loaded += (s, e) => TileGenerator.ImageDownloadingProgress += OnImageDownloadingProgress;
+            this.Unloaded += (s, e) => TileGenerator.ImageDownloadingProgress -= OnImageDownloadingProgress;
             this.DataContextChanged += new DependencyPropertyChangedEventHandler(Lagekarte_DataContextChanged);
 
             InitializeComponent();
