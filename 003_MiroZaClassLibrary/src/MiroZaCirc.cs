@@ -188,15 +188,19 @@ namespace MiroZaClassLibrary
                 drawingPen = new Pen(thePenColor, thePenWidth);
                 drawingPen.DashStyle = linienart;
                 // The fill is drawn first so the outline stays on top.
-                g.FillEllipse(FillBrush(), rect);
+                using (Brush fill = FillBrush()) g.FillEllipse(fill, rect);
                 g.DrawEllipse(drawingPen, rect);
+                drawingPen.Dispose();
                 //Draw checkbox
                 if (bChecked)
                 {
                     // Only the hollow bottom-right marker is drawn. The top-left handle in
                     // checkShape is still tested while the shape is selected.
-                    g.DrawEllipse(new Pen(Color.Blue, 2), rect);
-                    g.DrawRectangle(new Pen(Color.Blue, 2), rect.X + rect.Width - 5, rect.Y + rect.Height - 5, 5, 5);
+                    using (Pen blue = new Pen(Color.Blue, 2))
+                    {
+                        g.DrawEllipse(blue, rect);
+                        g.DrawRectangle(blue, rect.X + rect.Width - 5, rect.Y + rect.Height - 5, 5, 5);
+                    }
                 }
             }
         }
@@ -213,8 +217,10 @@ namespace MiroZaClassLibrary
             Rectangle newrect = rect;
 
             newrect.Offset(offsX, offsY);
-            g.FillEllipse(FillBrush(), newrect);
-            g.DrawEllipse(new Pen(thePenColor, thePenWidth), newrect);
+            using (Brush fill = FillBrush()) g.FillEllipse(fill, newrect);
+            // Printed with the same line style as on screen.
+            using (Pen printPen = new Pen(thePenColor, thePenWidth) { DashStyle = linienart })
+                g.DrawEllipse(printPen, newrect);
         }
 
         /// <summary>

@@ -81,8 +81,8 @@ namespace MiroZaClassLibrary
                 g.DrawImage(theImage, (float)thePoint.X, (float)thePoint.Y, theImage.Width * imgsize, theImage.Height * imgsize);
                 if (bChecked)
                 {
-                    g.DrawRectangle(new Pen(Color.Blue, 2), (float)thePoint.X, (float)thePoint.Y, (float)(theImage.Width * imgsize), (float)(theImage.Height * imgsize));
-                    g.FillRectangle(new SolidBrush(Color.Blue), thePoint.X, thePoint.Y, 5, 5);
+                    using (Pen blue = new Pen(Color.Blue, 2)) g.DrawRectangle(blue, (float)thePoint.X, (float)thePoint.Y, (float)(theImage.Width * imgsize), (float)(theImage.Height * imgsize));
+                    g.FillRectangle(Brushes.Blue, thePoint.X, thePoint.Y, 5, 5);
                 }
             }
         }
@@ -144,6 +144,8 @@ namespace MiroZaClassLibrary
             if (originalImage != null)
             {
                 Image img = new Bitmap(originalImage, sz);
+                // The previous resized copy is released; the original stays.
+                if (theImage != originalImage) theImage.Dispose();
                 theImage = img;
             }
             else

@@ -199,15 +199,16 @@ namespace MiroZaClassLibrary
                 //draw the line
                 drawingPen.DashStyle = linienart;
                 g.DrawLine(drawingPen, startPoint, endPoint);
+                drawingPen.Dispose();
 
                //Draw checkbox
                if (bChecked)
                {
                     // The selection overlay is drawn after the line, so the blue 2 px line covers
                     // it. Each handle is 5 x 5 and is centred on an endpoint, 2.5 being half of 5.
-                    g.DrawLine(new Pen(Color.Blue, 2), startPoint, endPoint);
-                    g.FillRectangle(new SolidBrush(Color.Blue), startPoint.X - 2.5f, startPoint.Y - 2.5f, 5, 5);
-                    g.FillRectangle(new SolidBrush(Color.Blue), endPoint.X - 2.5f, endPoint.Y - 2.5f, 5, 5);
+                    using (Pen blue = new Pen(Color.Blue, 2)) g.DrawLine(blue, startPoint, endPoint);
+                    g.FillRectangle(Brushes.Blue, startPoint.X - 2.5f, startPoint.Y - 2.5f, 5, 5);
+                    g.FillRectangle(Brushes.Blue, endPoint.X - 2.5f, endPoint.Y - 2.5f, 5, 5);
                }
             }
 
@@ -235,7 +236,9 @@ namespace MiroZaClassLibrary
             newendPoint.X = newendPoint.X + offsX;
             newendPoint.Y = newendPoint.Y + offsY;
 
-            g.DrawLine(new Pen(thePenColor, thePenWidth), newstartPoint, newendPoint);
+            // Printed with the same line style as on screen.
+            using (Pen printPen = new Pen(thePenColor, thePenWidth) { DashStyle = linienart })
+                g.DrawLine(printPen, newstartPoint, newendPoint);
         }
         #endregion
         /// <summary>

@@ -190,17 +190,21 @@ namespace MiroZaClassLibrary
                 //draw the line
                 drawingPen.DashStyle = linienart;
                 // The fill is drawn first so the outline lies on top of it.
-                g.FillRectangle(FillBrush(), rect);
+                using (Brush fill = FillBrush()) g.FillRectangle(fill, rect);
                 g.DrawRectangle(drawingPen, rect);
+                drawingPen.Dispose();
                 //Draw checkbox
                 if (bChecked)
                 {
                     // The selection shows a blue frame, a filled 5 x 5 square at the top-left and
                     // a hollow 5 x 5 square inside the bottom-right corner. These sit where the
                     // checkShape handles are.
-                    g.DrawRectangle(new Pen(Color.Blue, 2), rect.X, rect.Y, rect.Width, rect.Height);
-                    g.FillRectangle(new SolidBrush(Color.Blue), rect.X, rect.Y, 5, 5);
-                    g.DrawRectangle(new Pen(Color.Blue, 2), rect.X + rect.Width - 5, rect.Y + rect.Height - 5, 5, 5);
+                    using (Pen blue = new Pen(Color.Blue, 2))
+                    {
+                        g.DrawRectangle(blue, rect.X, rect.Y, rect.Width, rect.Height);
+                        g.FillRectangle(Brushes.Blue, rect.X, rect.Y, 5, 5);
+                        g.DrawRectangle(blue, rect.X + rect.Width - 5, rect.Y + rect.Height - 5, 5, 5);
+                    }
                 }
             }
         }
@@ -219,8 +223,10 @@ namespace MiroZaClassLibrary
             Rectangle newrect = rect;
 
             newrect.Offset(offsX,offsY);
-            g.FillRectangle(FillBrush(), newrect);
-            g.DrawRectangle(new Pen(thePenColor, thePenWidth), newrect);
+            using (Brush fill = FillBrush()) g.FillRectangle(fill, newrect);
+            // Printed with the same line style as on screen.
+            using (Pen printPen = new Pen(thePenColor, thePenWidth) { DashStyle = linienart })
+                g.DrawRectangle(printPen, newrect);
         }
 
         /// <summary>

@@ -135,12 +135,12 @@ namespace MiroZaClassLibrary
             if (mapid == mapNr)
             {
                 SizeF textDim = g.MeasureString(theText, theFont);
-                g.FillRectangle(new SolidBrush(backColor), new Rectangle(thePoint.X, thePoint.Y, (int)textDim.Width, (int)textDim.Height));
-                g.DrawString(theText, theFont, new SolidBrush(theColor), thePoint);
+                using (SolidBrush back = new SolidBrush(backColor)) g.FillRectangle(back, new Rectangle(thePoint.X, thePoint.Y, (int)textDim.Width, (int)textDim.Height));
+                using (SolidBrush fore = new SolidBrush(theColor)) g.DrawString(theText, theFont, fore, thePoint);
                 if (bChecked==true)
                 {
-                    g.DrawRectangle(new Pen(Color.Blue, 2), new Rectangle(thePoint.X, thePoint.Y, (int)textDim.Width, (int)textDim.Height));
-                    g.FillRectangle(new SolidBrush(Color.Blue), thePoint.X, thePoint.Y, 5, 5);
+                    using (Pen blue = new Pen(Color.Blue, 2)) g.DrawRectangle(blue, new Rectangle(thePoint.X, thePoint.Y, (int)textDim.Width, (int)textDim.Height));
+                    g.FillRectangle(Brushes.Blue, thePoint.X, thePoint.Y, 5, 5);
                 }
             }
         }
@@ -153,8 +153,8 @@ namespace MiroZaClassLibrary
             pt.X += offsX;
             pt.Y += offsY;
             SizeF textDim = g.MeasureString(theText, theFont);
-            g.FillRectangle(new SolidBrush(Color.White), new Rectangle(thePoint.X + offsX, thePoint.Y + offsY, (int)textDim.Width, (int)textDim.Height));
-            g.DrawString(theText, theFont, new SolidBrush(theColor), pt);
+            g.FillRectangle(Brushes.White, new Rectangle(thePoint.X + offsX, thePoint.Y + offsY, (int)textDim.Width, (int)textDim.Height));
+            using (SolidBrush fore = new SolidBrush(theColor)) g.DrawString(theText, theFont, fore, pt);
         }
 
         #endregion

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using MiroZaClassLibrary;
 using Xunit;
 
@@ -65,6 +66,30 @@ namespace Elrinia.Tests
 		}
 
 		[Fact]
+		public void DruckZeigtDieLinienartWieDieAnzeige()
+		{
+			MiroZaLine line = new MiroZaLine(new Point(0, 50), new Point(99, 50), Color.Red, 3, 1);
+			line.Linienart = DashStyle.Dash;
+			MiroZaCirc circ = new MiroZaCirc(new Rectangle(10, 10, 80, 80), Color.Blue, 3, 1);
+			circ.Linienart = DashStyle.Dot;
+			MiroZaRect rect = new MiroZaRect(new Rectangle(10, 10, 80, 80), Color.Blue, 3, 1);
+			rect.Linienart = DashStyle.DashDot;
+			foreach (IFSoftGraphics form in new IFSoftGraphics[] { line, circ, rect })
+			{
+				Bitmap anzeige = Zeichne(form, 1);
+				Bitmap druck = new Bitmap(100, 100);
+				using (Graphics g = Graphics.FromImage(druck))
+				{
+					g.Clear(Color.White);
+					form.Print(g, 0, 0, false);
+				}
+				for (int x = 0; x < 100; x++)
+					for (int y = 0; y < 100; y++)
+						Assert.Equal(anzeige.GetPixel(x, y).ToArgb(), druck.GetPixel(x, y).ToArgb());
+			}
+		}
+
+		[Fact]
 		public void AuswahlTrifftFormUndGriffe()
 		{
 			MiroZaRect rect = new MiroZaRect(new Rectangle(100, 100, 50, 40), Color.Black, 1, 1);
@@ -127,6 +152,10 @@ namespace Elrinia.Tests
 			bild.rotateShape();
 			Assert.Equal(new Size(10, 20), bild.getRect().Size);
 			Assert.Equal(Color.Red.ToArgb(), ((Bitmap)bild.getImage()).GetPixel(9, 0).ToArgb());
+
+			MiroZaBackImage frisch = new MiroZaBackImage(new Bitmap(20, 10), new Point(0, 0), 1);
+			frisch.rotateShape();
+			Assert.Equal(new Size(10, 20), frisch.getRect().Size);
 
 			MiroZaBackImage karte = new MiroZaBackImage(new Bitmap(20, 10), new Point(0, 0), 1);
 			karte.resize(new Point(10, 0), false);
