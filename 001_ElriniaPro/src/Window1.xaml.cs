@@ -362,6 +362,10 @@ namespace ElriniaPro
         private void HandleClientExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             App.AppLogInterface.AddInformationEntry("Client durch Nutzer ausgewählt.");
+            // As with New and Open, the own project is offered for saving first, because a
+            // client replaces it with an empty placeholder.
+            if (!this.model.CheckSave())
+                return;
 
             this.callbackhandler = new EinsatzServiceCallback();
             App.AppLogInterface.AddInformationEntry("comhandler SetClient.");
