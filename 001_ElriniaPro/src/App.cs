@@ -36,8 +36,7 @@ namespace ElriniaPro
             {
                 // Only the innermost exception is logged; outer wrappers and their messages are
                 // dropped.
-                Exception error = new Exception();
-                error = e.Exception;
+                Exception error = e.Exception;
                 while (error.InnerException != null) error = error.InnerException;
                 AppLogInterface.AddExceptionEntry(error);
             }

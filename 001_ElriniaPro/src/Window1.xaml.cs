@@ -102,18 +102,18 @@ namespace ElriniaPro
                     }
                 }
                 if (filename != "")
-                    this.model = new Welvaza.MiroZa.Model.EinsatzService().LoadFile(filename.Trim(), "");
+                    this.model = new EinsatzService().LoadFile(filename.Trim(), "");
             }
             else
-                this.model = new Welvaza.MiroZa.Model.EinsatzService();
+                this.model = new EinsatzService();
 
             // Also covers LoadFile returning null, so model is never null after this point.
             if (this.model == null)
             {
-                this.model = new Welvaza.MiroZa.Model.EinsatzService();
+                this.model = new EinsatzService();
                 this.model.OwnName = System.Environment.UserName;
             }
-            this.mmi = (IEinsatzService)this.model;
+            this.mmi = this.model;
 
             // Timer mit Standard (min) initialisieren
             this.autoTimer = new System.Timers.Timer(60000) { AutoReset = true };
@@ -258,8 +258,8 @@ namespace ElriniaPro
 
         private void AboutMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            ElriniaAbout sa = new ElriniaAbout();
-            sa.Show();
+            ElriniaAbout about = new ElriniaAbout();
+            about.Show();
         }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace ElriniaPro
             if (oldmode == WcfComMode.Client)
             {
                 this.model = new EinsatzService();
-                this.mmi = (IEinsatzService)this.model;
+                this.mmi = this.model;
                 this.SetViews(false);
                 this.model.ProjectChanged += this.model_ProjectChanged;
                 this.model.MessagesChanged += this.model_MessagesChanged;
@@ -397,7 +397,7 @@ namespace ElriniaPro
                     // On rejection, mmi is pointed back at the local model, which the views still
                     // show, so the project stays open and nothing uses the rejected proxy.
                     this.comhandler.SetOffline();
-                    this.mmi = (IEinsatzService)this.model;
+                    this.mmi = this.model;
                     this.ComStateChanged(this.comhandler.ActComMode.ToString(), System.Environment.UserName);
                 }
             } 
@@ -490,7 +490,7 @@ namespace ElriniaPro
                 return;
             this.model.CloseFile();
             this.model = new EinsatzService();
-            this.mmi = (IEinsatzService)this.model;
+            this.mmi = this.model;
             this.SetViews(false);
 
             this.model.ProjectChanged += this.model_ProjectChanged;
@@ -553,7 +553,7 @@ namespace ElriniaPro
             if (newmodel != null)
             {
                 this.model = newmodel;
-                this.mmi = (IEinsatzService)this.model;
+                this.mmi = this.model;
                 this.SetViews(false);
 
                 this.model.ProjectChanged += this.model_ProjectChanged;
@@ -706,7 +706,7 @@ namespace ElriniaPro
             // is set again. When mmi is not an EinsatzService, for example the client proxy, the
             // DataContext stays null.
             this.DataContext = null;
-            this.DataContext = this.mmi as Welvaza.MiroZa.Model.EinsatzService; // für Statusbar
+            this.DataContext = this.mmi as EinsatzService; // für Statusbar
 
             // Only true from the constructor. The library path is resolved against the current
             // directory at that moment.
@@ -779,7 +779,6 @@ namespace ElriniaPro
             {
                 string username = System.Environment.UserName;
                 string pathname = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, @"Resources\User\");
-                _defaultpath = string.Empty;
                 // With reset, the shared default.txt is loaded instead of the per-user file.
                 if (reset)
                     _defaultpath = pathname + "default.txt";
@@ -868,13 +867,13 @@ namespace ElriniaPro
         private void MessageStateChanged(string message)
         {
             // The message must have the form "text;priority;type" with at least three fields, or
-            // te[2] throws. Example: "Brand;1;ETB" shows "Brand", a red gradient border and the
+            // teile[2] throws. Example: "Brand;1;ETB" shows "Brand", a red gradient border and the
             // ETB icon.
             if (message != String.Empty && message.Contains(";"))
             {
-                string[] te = message.Split(';');
-                this.tBMessage.Text = te[0];
-                switch (te[2])
+                string[] teile = message.Split(';');
+                this.tBMessage.Text = teile[0];
+                switch (teile[2])
                 {
                     case "ETB":
                         this.imgMeldung.Visibility = Visibility.Collapsed;
@@ -893,7 +892,7 @@ namespace ElriniaPro
                 Point end = new Point(0.5, 1);
                 // Priority 0 to 3 runs from Maroon to DarkOrange, fading to transparent from a
                 // quarter of the height down. Any other value gives no border.
-                switch (te[1])
+                switch (teile[1])
                 {
                     case "0":
                         PrioBorder.BorderBrush = new LinearGradientBrush(Colors.Maroon, Colors.Transparent, start, end);
