@@ -139,7 +139,7 @@ namespace Welvaza.MiroZa.FSControls
             // Throws if the drop source is not a FrameworkElement; targ may be null if the drop
             // lands outside a base object.
             FsBaseObject targ = (e.OriginalSource as FrameworkElement).DataContext as FsBaseObject;
-            TaktischesElement d = (TaktischesElement)e.Data.GetData(typeof(TaktischesElement));
+            TaktischesElement einheit = (TaktischesElement)e.Data.GetData(typeof(TaktischesElement));
             if (fed != null)
             {             
                 targ.Image = fed.Image;
@@ -147,27 +147,27 @@ namespace Welvaza.MiroZa.FSControls
                 // System.Drawing.Bitmap.
                 targ.Bitmap = (System.Drawing.Bitmap)fed.Tag;               
             }
-            else if (d != null)
+            else if (einheit != null)
             {
                 Auftrag auftrag = targ as Auftrag;
                 if (auftrag != null)
                 {
                     // Dropping a tactical element adds it as recipient, but only when the target
                     // is an order.
-                    auftrag.AddEmpfaenger(d);
+                    auftrag.AddEmpfaenger(einheit);
                 }
             }
         }
         private void ObjectPresenter_DragOver(object sender, DragEventArgs e)
         {
             FileExtendedData fed = (FileExtendedData)e.Data.GetData(typeof(FileExtendedData));
-            TaktischesElement d = (TaktischesElement)e.Data.GetData(typeof(TaktischesElement));
+            TaktischesElement einheit = (TaktischesElement)e.Data.GetData(typeof(TaktischesElement));
             if (fed != null)
             {
                 // Wenn Bilddaten gegeben sind kopieren
                 e.Effects = e.AllowedEffects;
             }
-            else if (d != null)
+            else if (einheit != null)
             {
                     e.Effects = e.AllowedEffects;               
             }

@@ -16,15 +16,15 @@ namespace Welvaza.MiroZa.Helper
         {
             // The direct cast throws if the bound value is not a string; null passes and ends in
             // the fallback.
-            String tmp = (String)value;
+            String status = (String)value;
 
-            if (tmp == FsEnums.AuftragState.Erstellt.ToString())
+            if (status == FsEnums.AuftragState.Erstellt.ToString())
                 return new LinearGradientBrush(System.Windows.Media.Colors.Red, System.Windows.Media.Colors.Transparent, 90d);
-            if (tmp == FsEnums.AuftragState.Uebermittelt.ToString())
+            if (status == FsEnums.AuftragState.Uebermittelt.ToString())
                 return new LinearGradientBrush(System.Windows.Media.Colors.Orange, System.Windows.Media.Colors.Transparent, 90d);
-            if (tmp == FsEnums.AuftragState.in_Arbeit.ToString())
+            if (status == FsEnums.AuftragState.in_Arbeit.ToString())
                 return new LinearGradientBrush(System.Windows.Media.Colors.Yellow, System.Windows.Media.Colors.Transparent, 90d);
-            if (tmp == FsEnums.AuftragState.Erledigt.ToString())
+            if (status == FsEnums.AuftragState.Erledigt.ToString())
                 return new LinearGradientBrush(System.Windows.Media.Colors.Green, System.Windows.Media.Colors.Transparent, 90d);
 
             // Like the other branches, the fallback is a Brush.

@@ -20,28 +20,28 @@ namespace Welvaza.MiroZa.Helper
         {
             // Unknown values fall through to an empty path. The checks are independent, so when
             // two enums share a name the later match wins.
-            String tmp = String.Empty;
+            String pfad = String.Empty;
             // value.ToString() throws on null, so the bound value must always be set.
             if (value.ToString() == FsEnums.EtbTyp.Automatisch.ToString() ||
                 value.ToString() == FsEnums.TbbTyp.Automatisch.ToString())
-                tmp = "/Welvaza.MiroZa;component/Resources/entry_auto.png";
+                pfad = "/Welvaza.MiroZa;component/Resources/entry_auto.png";
             if (value.ToString() == FsEnums.EtbTyp.Ergaenzung.ToString() ||
                 value.ToString() == FsEnums.TbbTyp.Ergaenzung.ToString())
-                tmp = "/Welvaza.MiroZa;component/Resources/entry_erg.png";
+                pfad = "/Welvaza.MiroZa;component/Resources/entry_erg.png";
             if (value.ToString() == FsEnums.EtbTyp.Manuell.ToString() ||
                 value.ToString() == FsEnums.TbbTyp.Manuell.ToString())
-                tmp = "/Welvaza.MiroZa;component/Resources/entry_man.png";
+                pfad = "/Welvaza.MiroZa;component/Resources/entry_man.png";
 
             if (value.ToString() == FsEnums.AuftragState.Erledigt.ToString())
-                tmp = "/Welvaza.MiroZa;component/Resources/state_erl.png";
+                pfad = "/Welvaza.MiroZa;component/Resources/state_erl.png";
             if (value.ToString() == FsEnums.AuftragState.Erstellt.ToString())
-                tmp = "/Welvaza.MiroZa;component/Resources/state_erstellt.png";
+                pfad = "/Welvaza.MiroZa;component/Resources/state_erstellt.png";
             if (value.ToString() == FsEnums.AuftragState.in_Arbeit.ToString())
-                tmp = "/Welvaza.MiroZa;component/Resources/state_inarb.png";
+                pfad = "/Welvaza.MiroZa;component/Resources/state_inarb.png";
             if (value.ToString() == FsEnums.AuftragState.Uebermittelt.ToString())
-                tmp = "/Welvaza.MiroZa;component/Resources/state_ueberm.png";
+                pfad = "/Welvaza.MiroZa;component/Resources/state_ueberm.png";
 
-            return tmp;
+            return pfad;
         }
 
         public object ConvertBack(object value, Type targetType,

@@ -26,16 +26,16 @@ namespace Welvaza.MiroZa.ViewModel
 
         public void newManualEntry()
         {
-            EtbEintrag newEntryStelleEinrichtung = new EtbEintrag();
-            newEntryStelleEinrichtung.Art = EtbTyp.Manuell;
+            EtbEintrag newEntry = new EtbEintrag();
+            newEntry.Art = EtbTyp.Manuell;
             // Status stays neu while the editor is open and becomes erstellt only on confirmation;
             // a cancelled entry is never added.
-            newEntryStelleEinrichtung.Status = EtbEntryState.neu.ToString();
-            ObjectEditor editor = new ObjectEditor(newEntryStelleEinrichtung);
+            newEntry.Status = EtbEntryState.neu.ToString();
+            ObjectEditor editor = new ObjectEditor(newEntry);
             if (editor.ShowDialog() == true)
             {
-                newEntryStelleEinrichtung.Status = EtbEntryState.erstellt.ToString();
-                AddElement(newEntryStelleEinrichtung, null);
+                newEntry.Status = EtbEntryState.erstellt.ToString();
+                AddElement(newEntry, null);
             }
         }
 

@@ -15,8 +15,6 @@ using Welvaza.MiroZa.Interfaces;
 using Welvaza.MiroZa.FSControls.Lagekarte;
 using Welvaza.MiroZa.View;
 
-using DrawingObject = Welvaza.MiroZa.Database.ViewDrawingObject;
-
 namespace Welvaza.MiroZa.ViewModel
 {
     /// <summary>
@@ -141,9 +139,9 @@ namespace Welvaza.MiroZa.ViewModel
                 ArrayList NewList = new ArrayList();
                 foreach (object o in Maps[i])
                 {
-                    if (o is DrawingObject)
+                    if (o is ViewDrawingObject)
                     {
-                        DrawingObject drawob = o as DrawingObject;
+                        ViewDrawingObject drawob = o as ViewDrawingObject;
                         if (drawob != null) NewList.Add(drawob.MirozaDrawable);
                     }
                     if (o is TaktischesElement)
@@ -375,9 +373,9 @@ namespace Welvaza.MiroZa.ViewModel
                     ArrayList NewList = new ArrayList();
                     foreach (object o in Maps[i])
                     {
-                        if (o is DrawingObject)
+                        if (o is ViewDrawingObject)
                         {
-                            DrawingObject drawob = o as DrawingObject;
+                            ViewDrawingObject drawob = o as ViewDrawingObject;
                             if (drawob != null) NewList.Add(drawob.MirozaDrawable);
                         }
                         if (o is TaktischesElement)

@@ -150,10 +150,10 @@ namespace Welvaza.MiroZa.ViewModel
             this.reportsfilled.Clear();
             HtmlNode style; 
 
-            foreach (string filename in this.reportsraw)
+            foreach (string vorlage in this.reportsraw)
             {
                 HtmlAgilityPack.HtmlDocument doc = new HtmlAgilityPack.HtmlDocument();
-                doc.LoadHtml(filename);
+                doc.LoadHtml(vorlage);
                 
                 // Each template must contain /html/head and /html/body, otherwise the following
                 // calls run on a null node.
@@ -190,26 +190,26 @@ namespace Welvaza.MiroZa.ViewModel
             TabItem tempTabItem;
             System.Windows.Forms.WebBrowser tempWeb;
 
-            foreach (string file in this.reportsfilled)
+            foreach (string bericht in this.reportsfilled)
             {
                 tempTabItem = new TabItem();
 
                 tempWeb = new System.Windows.Forms.WebBrowser();
-                tempWeb.DocumentText = file;
+                tempWeb.DocumentText = bericht;
                 System.Windows.Forms.Integration.WindowsFormsHost host = new System.Windows.Forms.Integration.WindowsFormsHost();
                 host.Child = tempWeb;
                 tempTabItem.Content = host;
 
-                tempTabItem.Header = GetTitle(file);
+                tempTabItem.Header = GetTitle(bericht);
                 this.maintabs.Add(tempTabItem);
             }
         }
 
-        private string GetTitle (string file)
+        private string GetTitle (string bericht)
         {
             // Uses the text of the first title element as the tab header, trimmed of surrounding
             // whitespace.
-            System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(file, @"<title>\s*(.+?)\s*</title>");
+            System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(bericht, @"<title>\s*(.+?)\s*</title>");
             if (m.Success)
             {
                 return m.Groups[1].Value;
@@ -488,12 +488,12 @@ namespace Welvaza.MiroZa.ViewModel
         private string ChangeIndent(int i, string attribute)
         {
             int colonIndex = attribute.IndexOf(':') + 1;
-            string btemp = attribute.Substring(colonIndex);
-            string zweiteHaelfte = attribute.Substring(0, colonIndex);
+            string wert = attribute.Substring(colonIndex);
+            string eigenschaft = attribute.Substring(0, colonIndex);
             int value = 1;
-            int.TryParse(btemp.TrimEnd(new char[] { 'p', 'x', ';' }), out value);
+            int.TryParse(wert.TrimEnd(new char[] { 'p', 'x', ';' }), out value);
             value = i * value;
-            return zweiteHaelfte + value.ToString() + "px";
+            return eigenschaft + value.ToString() + "px";
         }
 
         private void iterateSubNodes(HtmlNode emptyNode, HtmlNode rootNode, FsBaseObject obj)

@@ -265,14 +265,14 @@ namespace Welvaza.MiroZa.FSControls.Lagekarte
                             this.lvm.LockUpdates();
                             foreach (Stroke stroke in this.DrawingCanvas.Strokes)
                             {
-                                MapInk i = new MapInk() { MapNumber = this.mapnr };
+                                MapInk ink = new MapInk() { MapNumber = this.mapnr };
                                 // A stroke is placed by the top-left corner of its bounds,
                                 // converted to map coordinates.
                                 Point p = this.tileCanvas.GetLocation(stroke.GetBounds().Location);
-                                i.Latitude = p.Y;
-                                i.Longitude = p.X;
-                                i.SetStroke(stroke);
-                                this.lvm.AddElement(i);
+                                ink.Latitude = p.Y;
+                                ink.Longitude = p.X;
+                                ink.SetStroke(stroke);
+                                this.lvm.AddElement(ink);
                             }
                             // Die Striche stehen jetzt als MapInk in der Karte.
                             this.DrawingCanvas.Strokes.Clear();
@@ -352,7 +352,7 @@ namespace Welvaza.MiroZa.FSControls.Lagekarte
             if (e.Source == menuItemDelete)
             {
                 // The element's Tag must hold the int id the view model uses for removal.
-                FrameworkElement fe = (FrameworkElement)(object)(elementForContextMenu);
+                FrameworkElement fe = (FrameworkElement)elementForContextMenu;
                 lvm.RemoveObjectFromMap((int) fe.Tag);
             }
 
