@@ -357,7 +357,7 @@ namespace Welvaza.MiroZa.Database
                 if (showInfo)
                 {
                     // The label font grows with the image scale, so at imgsize 2 it is 16.5 pt.
-                    System.Drawing.Font sysFont = new System.Drawing.Font("MicrosoftSansSerif", 8.25f * imgsize, System.Drawing.FontStyle.Bold);
+                    System.Drawing.Font sysFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25f * imgsize, System.Drawing.FontStyle.Bold);
                     System.Drawing.Point point = new System.Drawing.Point();
                     System.Drawing.Rectangle r = new System.Drawing.Rectangle();
 
@@ -418,15 +418,15 @@ namespace Welvaza.MiroZa.Database
                         // The left and right labels are vertically centred on the scaled image,
                         // with the same offset of 5 as the frame.
                         point.Y = (int)(this.position.Y + 5 + (this.theImage.Height * imgsize / 2) - (s5.Height / 2));
-                        g.DrawString(msg, sysFont, bBlack, (PointF)point);
+                        g.DrawString(msg, sysFont, bBlack, point);
                         s5 = s2;
                         point.X = (int)(this.position.X + (this.theImage.Width * imgsize / 2) - (s5.Width / 2));
                         point.Y = (int)(this.position.Y + (this.theImage.Height * imgsize) + 3f);
-                        g.DrawString(msg2, sysFont, bBlack, (PointF)point);
+                        g.DrawString(msg2, sysFont, bBlack, point);
                         s5 = s3;
                         point.X = (int)(this.position.X + (this.theImage.Width * imgsize) + 3f);
                         point.Y = (int)(this.position.Y + 5 + (this.theImage.Height * imgsize / 2) - (s5.Height / 2));
-                        g.DrawString(msg3, sysFont, bBlack, (PointF)point);
+                        g.DrawString(msg3, sysFont, bBlack, point);
 
 
                     }
@@ -460,7 +460,7 @@ namespace Welvaza.MiroZa.Database
                         point.X = this.position.X;
                         point.Y = (this.position.Y + (int)(this.theImage.Height * imgsize) + 3);
 
-                        g.DrawString(msg, sysFont, (System.Drawing.Brush)bBlack, point);
+                        g.DrawString(msg, sysFont, bBlack, point);
                     }
                     // Drawn on every paint, so font and brushes are released at once.
                     sysFont.Dispose();
@@ -512,7 +512,7 @@ namespace Welvaza.MiroZa.Database
             {
                 // The print font is fixed at 8.25 pt and does not follow imgsize, unlike the font
                 // in Draw.
-                System.Drawing.Font sysFont = new System.Drawing.Font("MicrosoftSansSerif", 8.25f, System.Drawing.FontStyle.Bold);
+                System.Drawing.Font sysFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold);
                 System.Drawing.Point point = new System.Drawing.Point();
                 System.Drawing.Rectangle r = new System.Drawing.Rectangle();
                 string msg;
@@ -534,7 +534,7 @@ namespace Welvaza.MiroZa.Database
                 g.DrawRectangle(System.Drawing.Pens.Black, r);
                 point.X += 2; point.Y += 2;
 
-                g.DrawString(msg, sysFont, (System.Drawing.Brush)bBlack, (PointF)point);
+                g.DrawString(msg, sysFont, bBlack, point);
                 sysFont.Dispose();
                 bWhite.Dispose();
                 bBlack.Dispose();
@@ -568,9 +568,9 @@ namespace Welvaza.MiroZa.Database
             System.Drawing.Rectangle r = new System.Drawing.Rectangle();
             // The hit rectangle is the drawn one: the rotated or resized working image times imgsize.
             r.Size = this.theImage.Size;
-            r.Height = (int)((float)r.Height * this.imgsize);
-            r.Width = (int)((float)r.Width * this.imgsize);
-            r.Location = (Point)this.position;
+            r.Height = (int)(r.Height * this.imgsize);
+            r.Width = (int)(r.Width * this.imgsize);
+            r.Location = this.position;
             return r;
         }
         /// <summary>

@@ -114,20 +114,20 @@ namespace Welvaza.MiroZa.Model
         {
             get
             {
-                var tmp = new ArrayList();
+                var getrennt = new ArrayList();
                 subscribers.ForEach(callback =>
                 {
                     //Client verbunden und Verbindung gültig?
                     if(((ICommunicationObject) callback).State != CommunicationState.Opened)
                     {
-                        tmp.Add(callback);
+                        getrennt.Add(callback);
                     }
                 });
                 //wenn die Verbindung geschlossen ist wird Sie trotzdem nicht gleich removed
                 //so müssen die nicht gültigen verbindugen tatsächlich entfernt werden
-                foreach (var temp in tmp)
+                foreach (IEinsatzServiceCallback callback in getrennt)
                 {
-                    subscribers.Remove((IEinsatzServiceCallback)temp);
+                    subscribers.Remove(callback);
                 }
                 return (subscribers.Count != 0);
             }
@@ -678,8 +678,7 @@ namespace Welvaza.MiroZa.Model
                     if (Daten.AEtbP &&
                         dragnode.GetType() == typeof(TaktischesElement))
                     {
-                        string text = string.Empty;
-                        text = text + dragnode.Name + " von " + message + " zu " + targetnode.Name + " untergeordnet";
+                        string text = dragnode.Name + " von " + message + " zu " + targetnode.Name + " untergeordnet";
                         AddAutoEtbEntry(text, "Einheit verschoben (" + dragnode.Name + ")");
                     }
 
@@ -702,8 +701,7 @@ namespace Welvaza.MiroZa.Model
                 if (Daten.AEtbP &&
                     delElement.GetType() == typeof(TaktischesElement))
                 {
-                    string text = string.Empty;
-                    text = text + delElement.Name + " von " + parent.Name + " entfernt.";
+                    string text = delElement.Name + " von " + parent.Name + " entfernt.";
                     AddAutoEtbEntry(text, "Einheit gelöscht (" + delElement.Name + ")");
                 }
             }

@@ -1421,11 +1421,11 @@ namespace Welvaza.MiroZa.View
 				// on the wrapper it holds, so both lookups depend on that field name.
 				System.Windows.DataObject wpfData = innerData.GetType().GetField("innerData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(innerData) as System.Windows.DataObject;
 				Welvaza.WpfUI.FileExtendedData fileData = wpfData.GetData("Welvaza.WpfUI.FileExtendedData") as Welvaza.WpfUI.FileExtendedData;
-				if ((object)fileData != null)
+				if (fileData != null)
 				{
 					Welvaza.MiroZa.Database.TaktischesElement element = new Welvaza.MiroZa.Database.TaktischesElement();
 					element.Image = fileData.Image;
-					element.Bitmap = (Bitmap)(object)fileData.Tag;
+					element.Bitmap = (Bitmap)fileData.Tag;
 					element.Rufname = fileData.Name;
 					// An element built from a file is tied to this map before the view model
 					// receives it.
@@ -2309,7 +2309,7 @@ namespace Welvaza.MiroZa.View
 					zoom = zoomY;
 				}
 				// to small zoom
-				if (zoom <= 0) zoom = (float)0.01;
+				if (zoom <= 0) zoom = 0.01f;
 
 			}
 			else if (setZoom==0)
@@ -2334,7 +2334,7 @@ namespace Welvaza.MiroZa.View
 				zoom = setZoom;
 			}
 
-			if (zoom <= 0) zoom = (float)0.1;
+			if (zoom <= 0) zoom = 0.1f;
 		}
 
 		/// <summary>
@@ -2343,8 +2343,7 @@ namespace Welvaza.MiroZa.View
 		public Bitmap getImage()
 		{
 			Pen pen1 = new Pen(Color.Blue, 10);
-			Point point1;
-			point1 = new Point();
+			Point point1 = new Point();
 			Size size1 = new Size();
 			// bitmap for saving
 			Graphics graph = panelMap.CreateGraphics();
@@ -2458,8 +2457,7 @@ namespace Welvaza.MiroZa.View
 				image.Dispose();
 
 				// print the image
-				Rectangle printAreaRect = new Rectangle();
-				printAreaRect = Rectangle.Round(e.PageSettings.PrintableArea);
+				Rectangle printAreaRect = Rectangle.Round(e.PageSettings.PrintableArea);
 
 				// manipulate printarea
 				printAreaRect.Width = printAreaRect.Width - printpos.X;
@@ -2577,14 +2575,10 @@ namespace Welvaza.MiroZa.View
 
 		private void sortProject()
 		{
-            IEnumerator enumerator = project.GetEnumerator();
-
             // After sorting, order numbers are rewritten as 1..n so they stay dense. nextOrderNo
             // stays above n.
             project.Sort(new MiroZaClassLibrary.MapOrderComparer());
-            // A fresh enumerator is needed because Sort changes the list, and any earlier
-            // enumerator would throw on MoveNext.
-            enumerator = project.GetEnumerator();
+            IEnumerator enumerator = project.GetEnumerator();
             int i = 1;
             while (enumerator.MoveNext())
             {

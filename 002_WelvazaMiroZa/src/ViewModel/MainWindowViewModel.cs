@@ -22,8 +22,6 @@ namespace Welvaza.MiroZa.ViewModel
     {
         private Einsatzdaten einsatz;
         private DateTime stand;
-        private BitmapSource lagekarteimg;
-        private BitmapSource imgsource;
         
         public MainWindowViewModel(IEinsatzService Model)
         {

@@ -27,7 +27,6 @@ namespace Welvaza.MiroZa.ViewModel
         private Einsatzdaten einsatz;
         private DateTime stand;
         private BitmapSource lagekarteimg;
-        private BitmapSource imgsource;
         
         public UebersViewModel(IEinsatzService Model)
         {
