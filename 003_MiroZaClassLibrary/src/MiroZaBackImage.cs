@@ -78,10 +78,10 @@ namespace MiroZaClassLibrary
         {
             if (mapid == mapNr)
             {
-                g.DrawImage(theImage, (float)thePoint.X, (float)thePoint.Y, theImage.Width * imgsize, theImage.Height * imgsize);
+                g.DrawImage(theImage, thePoint.X, thePoint.Y, theImage.Width * imgsize, theImage.Height * imgsize);
                 if (bChecked==true)
                 {
-                    using (Pen blue = new Pen(Color.Blue, 2)) g.DrawRectangle(blue, (float)thePoint.X, (float)thePoint.Y, (float)(theImage.Width*imgsize), (float)(theImage.Height*imgsize));
+                    using (Pen blue = new Pen(Color.Blue, 2)) g.DrawRectangle(blue, thePoint.X, thePoint.Y, theImage.Width * imgsize, theImage.Height * imgsize);
                     g.FillRectangle(Brushes.Blue, thePoint.X, thePoint.Y, 5, 5);
                 }
             }
@@ -91,7 +91,7 @@ namespace MiroZaClassLibrary
 
         public void Print(Graphics g, int offsX, int offsY, bool printRufname)
         {
-            g.DrawImage(theImage, (float)(thePoint.X + offsX), (float)(thePoint.Y + offsY), theImage.Width * imgsize, theImage.Height * imgsize);
+            g.DrawImage(theImage, thePoint.X + offsX, thePoint.Y + offsY, theImage.Width * imgsize, theImage.Height * imgsize);
         }
 
         public Image getImage()
@@ -159,31 +159,31 @@ namespace MiroZaClassLibrary
         {
             if (mapid == mapNr)
             {
-                Rectangle r1;
-                Rectangle rs = this.getRect();
-                r1 = rs;
+                Rectangle startRect;
+                Rectangle shapeRect = this.getRect();
+                startRect = shapeRect;
 
-                Rectangle r2 = rs;
-                r1.Size = new Size(10, 10);
-                r1.X -= 5;
-                r1.Y -= 5;
-                r2.Size = new Size(10, 10);
-                r2.X = r1.X + rs.Width;
-                r2.Y = r1.Y + rs.Height;
+                Rectangle endRect = shapeRect;
+                startRect.Size = new Size(10, 10);
+                startRect.X -= 5;
+                startRect.Y -= 5;
+                endRect.Size = new Size(10, 10);
+                endRect.X = startRect.X + shapeRect.Width;
+                endRect.Y = startRect.Y + shapeRect.Height;
                 if (bChecked == true)
                 {
-                    if (r1.Contains(pt) == true)
+                    if (startRect.Contains(pt) == true)
                         return "startrect";
-                    if (r2.Contains(pt) == true)
+                    if (endRect.Contains(pt) == true)
                         return "endrect";
-                    if (rs.Contains(pt) == true)
+                    if (shapeRect.Contains(pt) == true)
                         return "shapeSel";
                     else
                         return "none";
                 }
                 else
                 {
-                    if (rs.Contains(pt) == true)
+                    if (shapeRect.Contains(pt) == true)
                         return "shape";
                     else
                         return "none";
@@ -216,7 +216,7 @@ namespace MiroZaClassLibrary
         #endregion
 
         /// <summary>
-        /// Gibt die Reihenfolge zur&#252;ck.
+        /// Gibt die Reihenfolge zurück.
         /// </summary>
         public int getOrderNo()
         {

@@ -282,7 +282,7 @@ namespace MiroZaClassLibrary
         public void resize(Point pt, bool startpt)
         {
             // The ellipse grows from the fixed top-left corner of its bounding rect, and startpt
-            // is ignored. The minimum of 10 keeps newRect3 at a width and height of zero or more.
+            // is ignored. The minimum of 10 keeps innerRect at a width and height of zero or more.
             rect.Width = rect.Width + pt.X;
             rect.Height = rect.Height + pt.Y;
             if (rect.Width < 10) rect.Width = 10;
@@ -299,51 +299,51 @@ namespace MiroZaClassLibrary
         {
             if (mapid == mapNr)
             {
-                Rectangle newRect, newRect1;
-                Rectangle newRect2 = rect;
-                Rectangle newRect3 = rect;
+                Rectangle startRect, endRect;
+                Rectangle outerRect = rect;
+                Rectangle innerRect = rect;
 
-                newRect = rect;
-                newRect1 = rect;
+                startRect = rect;
+                endRect = rect;
 
                 // The handles are 10 x 10, centred on the top-left and bottom-right corners of the
                 // bounding rect, not on the curve.
-                newRect.Size = new Size(10, 10);
-                newRect.X = newRect.X - 5;
-                newRect.Y = newRect.Y - 5;
+                startRect.Size = new Size(10, 10);
+                startRect.X = startRect.X - 5;
+                startRect.Y = startRect.Y - 5;
 
-                newRect1.Size = new Size(10, 10);
-                newRect1.X = newRect.X + rect.Width;
-                newRect1.Y = newRect.Y + rect.Height;
+                endRect.Size = new Size(10, 10);
+                endRect.X = startRect.X + rect.Width;
+                endRect.Y = startRect.Y + rect.Height;
 
                 // The hit band follows the bounding rectangle, from 5 px outside it to 5 px inside
                 // it, not the ellipse curve. For rect (0,0,100,60), a click at (2,2) counts as a
                 // hit although the curve passes far from that corner.
-                newRect2.X = rect.X - 5;
-                newRect2.Y = rect.Y - 5;
-                newRect2.Width = rect.Width + 10;
-                newRect2.Height = rect.Height + 10;
+                outerRect.X = rect.X - 5;
+                outerRect.Y = rect.Y - 5;
+                outerRect.Width = rect.Width + 10;
+                outerRect.Height = rect.Height + 10;
 
-                newRect3.X = rect.X + 5;
-                newRect3.Y = rect.Y + 5;
-                newRect3.Width = rect.Width - 10;
+                innerRect.X = rect.X + 5;
+                innerRect.Y = rect.Y + 5;
+                innerRect.Width = rect.Width - 10;
                 // Below 10 px this width or height is negative, so Contains returns false and the
                 // whole outer area counts.
-                newRect3.Height = rect.Height - 10;
+                innerRect.Height = rect.Height - 10;
                 // Handles count only while selected, and the top-left handle is tested first.
                 if (bChecked)
                 {
-                    if (newRect.Contains(pt))
+                    if (startRect.Contains(pt))
                         return "startrect";
-                    else if (newRect1.Contains(pt))
+                    else if (endRect.Contains(pt))
                         return "endrect";
-                    else if (newRect2.Contains(pt) && !newRect3.Contains(pt))
+                    else if (outerRect.Contains(pt) && !innerRect.Contains(pt))
                         return "shapeSel";
                     else return "none";
                 }
                 else//!checked
                 {
-                    if (newRect2.Contains(pt) && !newRect3.Contains(pt)) 
+                    if (outerRect.Contains(pt) && !innerRect.Contains(pt)) 
                         return "shape";
                     else return "none";
                 }

@@ -75,7 +75,7 @@ namespace MiroZaClassLibrary
 
 		#region Stärkeübersicht ------------------------------------
 
-		public const string StaerkUerbsTitel = "Stärkeübersicht";
+		public const string StaerkUebersTitel = "Stärkeübersicht";
 
 		#endregion //Stärkeübersicht
 

@@ -318,7 +318,7 @@ namespace MiroZaClassLibrary
             // the point to lie strictly less than 3 px from the walked point on both axes. Because
             // testpoint is advanced before each test, the first point tested is one step past the
             // start.
-            PointF testpoint = (PointF)startPoint;
+            PointF testpoint = startPoint;
 
             // This block covers a start left of the end. If the start is right of the end, the
             // next block walks x downward. If both have the same x, neither block runs and only
@@ -396,7 +396,7 @@ namespace MiroZaClassLibrary
 
 //--------------------------------------------------
 
-            testpoint = (PointF)startPoint;
+            testpoint = startPoint;
 
             // This mirrors the first block for a start right of the end: x is decremented each
             // pass and c = |dx| is again at least 1.
@@ -468,7 +468,7 @@ namespace MiroZaClassLibrary
             }
 
 //----------------------------------
-            testpoint = (PointF)startPoint;
+            testpoint = startPoint;
 
             // Lines whose x values differ by at most 6 are also walked along y, with x held at
             // start.X. Exactly vertical lines are hit only here. For steep lines, stepping in x
@@ -557,31 +557,31 @@ namespace MiroZaClassLibrary
             // compare against these exact strings.
             if (mapid == mapNr)
             {
-                Rectangle newRect, newRect1;
+                Rectangle startRect, endRect;
                 Rectangle shapeRect = this.getRect(); //in dieser shape, zB die linie.
-                newRect = shapeRect;
-                newRect1 = shapeRect;
+                startRect = shapeRect;
+                endRect = shapeRect;
 
                 // The handles are 10 x 10, centred on each endpoint through the -5 shift. For
                 // start (10,10) and end (40,30), the start handle is (5,5,10,10) and the end
                 // handle is (35,25,10,10).
-                newRect.Size = new Size(10, 10);
-                newRect.X = newRect.X - 5;
-                newRect.Y = newRect.Y - 5;
+                startRect.Size = new Size(10, 10);
+                startRect.X = startRect.X - 5;
+                startRect.Y = startRect.Y - 5;
 
                 // The end handle is located through the signed size from getRect, so it follows
                 // imgsize and also works for negative widths or heights.
-                newRect1.X = newRect.X + shapeRect.Width;
-                newRect1.Y = newRect.Y + shapeRect.Height;
-                newRect1.Size = new Size(10, 10);
+                endRect.X = startRect.X + shapeRect.Width;
+                endRect.Y = startRect.Y + shapeRect.Height;
+                endRect.Size = new Size(10, 10);
 
                 // Handles only count while the line is selected. The start handle is tested first,
                 // so on a very short line, where the handles overlap, "startrect" wins.
                 if (this.bChecked)
                 {
-                    if (newRect.Contains(pt))
+                    if (startRect.Contains(pt))
                         return "startrect";
-                    else if (newRect1.Contains(pt))
+                    else if (endRect.Contains(pt))
                         return "endrect";
                     else if (this.checkPoint(pt))
                         return "shapeSel";

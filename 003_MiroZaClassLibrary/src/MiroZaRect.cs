@@ -291,7 +291,7 @@ namespace MiroZaClassLibrary
         public void resize(Point pt, bool startpt)
         {
             // Resizing always grows or shrinks from the fixed top-left corner, and startpt is
-            // ignored. The minimum of 10 keeps newRect3 in checkShape at a width and height of
+            // ignored. The minimum of 10 keeps innerRect in checkShape at a width and height of
             // zero or more.
             rect.Width = rect.Width + pt.X;
             rect.Height = rect.Height + pt.Y;
@@ -311,54 +311,54 @@ namespace MiroZaClassLibrary
             // another map.
             if (mapid == mapNr)
             {
-                Rectangle newRect, newRect1;
-                Rectangle newRect2 = rect;
-                Rectangle newRect3 = rect;
+                Rectangle startRect, endRect;
+                Rectangle outerRect = rect;
+                Rectangle innerRect = rect;
 
-                newRect = rect;
-                newRect1 = rect;
+                startRect = rect;
+                endRect = rect;
 
                 // The handles are 10 x 10, centred on the top-left and bottom-right corners. For
                 // rect (100,100,50,40), they are (95,95,10,10) and (145,135,10,10).
-                newRect.Size = new Size(10, 10);
-                newRect.X = newRect.X - 5;
-                newRect.Y = newRect.Y - 5;
+                startRect.Size = new Size(10, 10);
+                startRect.X = startRect.X - 5;
+                startRect.Y = startRect.Y - 5;
 
-                newRect1.Size = new Size(10, 10);
-                newRect1.X = newRect.X + rect.Width;
-                newRect1.Y = newRect.Y + rect.Height;
+                endRect.Size = new Size(10, 10);
+                endRect.X = startRect.X + rect.Width;
+                endRect.Y = startRect.Y + rect.Height;
 
                 // A hit means the point lies inside rect grown by 5 on each side but not inside
                 // rect shrunk by 5, which is a band about 5 px wide around the outline. Clicks in
                 // the interior miss. For rect (100,100,50,40) the outer rect is (95,95,60,50) and
                 // the inner one is (105,105,40,30).
-                newRect2.X = rect.X - 5;
-                newRect2.Y = rect.Y - 5;
-                newRect2.Width = rect.Width + 10;
-                newRect2.Height = rect.Height + 10;
+                outerRect.X = rect.X - 5;
+                outerRect.Y = rect.Y - 5;
+                outerRect.Width = rect.Width + 10;
+                outerRect.Height = rect.Height + 10;
 
-                newRect3.X = rect.X + 5;
-                newRect3.Y = rect.Y + 5;
-                // A rect under 10 px in a dimension, which the constructor allows, gives newRect3
+                innerRect.X = rect.X + 5;
+                innerRect.Y = rect.Y + 5;
+                // A rect under 10 px in a dimension, which the constructor allows, gives innerRect
                 // a negative size. Contains is then always false, and the whole outer area counts
                 // as a hit.
-                newRect3.Width = rect.Width - 10;
-                newRect3.Height = rect.Height - 10;
+                innerRect.Width = rect.Width - 10;
+                innerRect.Height = rect.Height - 10;
                 // Handles are tested before the band and only while the shape is selected, with
                 // the top-left handle winning if the handles overlap.
                 if (bChecked)
                 {
-                    if (newRect.Contains(pt))
+                    if (startRect.Contains(pt))
                         return "startrect";
-                    else if (newRect1.Contains(pt))
+                    else if (endRect.Contains(pt))
                         return "endrect";
-                    else if (newRect2.Contains(pt) && !newRect3.Contains(pt))
+                    else if (outerRect.Contains(pt) && !innerRect.Contains(pt))
                         return "shapeSel";
                     else return "none";
                 }
                 else//!checked
                 {
-                    if(newRect2.Contains(pt) && !newRect3.Contains(pt)) 
+                    if(outerRect.Contains(pt) && !innerRect.Contains(pt)) 
                         return "shape";
                     else return "none";
                 }

@@ -33,7 +33,7 @@ namespace MiroZaClassLibrary
 		/// <summary>
 		/// Vorlage Schadenkonto (leeres Blatt als Platzhalter).
 		/// </summary>
-		public static Bitmap Shadenkonto { get { return Blatt(); } }
+		public static Bitmap Schadenkonto { get { return Blatt(); } }
 
 		/// <summary>
 		/// Leeres Blatt für Notizen.

@@ -214,24 +214,24 @@ namespace MiroZaClassLibrary
         {
             if (mapid == mapNr)
             {
-                Rectangle r1;
-                Rectangle rs = this.getRect();
-                r1 = rs;
-                r1.Size = new Size(10, 10);
-                r1.X -= 5;
-                r1.Y -= 5;
+                Rectangle startRect;
+                Rectangle shapeRect = this.getRect();
+                startRect = shapeRect;
+                startRect.Size = new Size(10, 10);
+                startRect.X -= 5;
+                startRect.Y -= 5;
                 if (bChecked == true)
                 {
-                    if (r1.Contains(pt) == true)
+                    if (startRect.Contains(pt) == true)
                         return "startrect";
-                    if (rs.Contains(pt) == true)
+                    if (shapeRect.Contains(pt) == true)
                         return "shapeSel";
                     else
                         return "none";
                 }
                 else
                 {
-                    if (rs.Contains(pt) == true)
+                    if (shapeRect.Contains(pt) == true)
                         return "shape";
                     else
                         return "none";
@@ -257,7 +257,7 @@ namespace MiroZaClassLibrary
         #endregion
 
         /// <summary>
-        /// Gibt die Reihenfolge zur&#252;ck.
+        /// Gibt die Reihenfolge zurück.
         /// </summary>
         public int getOrderNo()
         {

@@ -1629,7 +1629,7 @@ namespace Welvaza.MiroZa.View
 			this.bPrint = false;
 			this.panelMap.Cursor = Cursors.Default;
 			// call method for add background
-			this.panelAddBackgrImg(MiroZaClassLibrary.MiroZaResources.Shadenkonto);
+			this.panelAddBackgrImg(MiroZaClassLibrary.MiroZaResources.Schadenkonto);
 			this.panelMap.Select();
 		}
 
