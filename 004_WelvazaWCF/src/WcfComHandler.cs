@@ -127,25 +127,24 @@ namespace Welvaza.WCF
                     {
                         try
                         {
-                            string suri = servUri;
                             password = ld.pBPassw.Password;
-                            string surihost = suri.Replace("localhost", ld.Host) + "/" + ld.tBName.Text;
+                            string surihost = servUri.Replace("localhost", ld.Host) + "/" + ld.tBName.Text;
 
                             callback.SetName(ld.tBUserName.Text);
                             EndpointAddress endpoint = new EndpointAddress(surihost);
 
-                            var btestbinding = new NetTcpBinding();
-                            btestbinding.MaxBufferPoolSize = Int32.MaxValue;
-                            btestbinding.MaxBufferSize = Int32.MaxValue;
-                            btestbinding.MaxReceivedMessageSize = Int32.MaxValue;
-                            btestbinding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
+                            var binding = new NetTcpBinding();
+                            binding.MaxBufferPoolSize = Int32.MaxValue;
+                            binding.MaxBufferSize = Int32.MaxValue;
+                            binding.MaxReceivedMessageSize = Int32.MaxValue;
+                            binding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
                             if (ld.cbSaveCon.IsChecked==false)
                             {
-                                btestbinding.Security.Mode = SecurityMode.None;
+                                binding.Security.Mode = SecurityMode.None;
                             }
 
 
-                            cf = new DuplexChannelFactory<IEinsatzService>(callback, btestbinding, endpoint);
+                            cf = new DuplexChannelFactory<IEinsatzService>(callback, binding, endpoint);
                             var conn = cf.CreateChannel();
                             ((ICommunicationObject)conn).Open();
                             cf.Faulted += Cf_Faulted;
@@ -156,7 +155,7 @@ namespace Welvaza.WCF
                         }
                         catch (System.Exception ex)
                         {
-                            MessageBox.Show("Verbindung zum Service fehlgeschlagen." + "(" + ex.Message + ")", WCFStrings.ComHandlerDisplayName, MessageBoxButton.OK, MessageBoxImage.Hand);
+                            MessageBox.Show(WCFStrings.setClientFailedMessage + "(" + ex.Message + ")", WCFStrings.ComHandlerDisplayName, MessageBoxButton.OK, MessageBoxImage.Hand);
                             if (cf != null)
                             {
                                 cf.Abort();
@@ -199,17 +198,17 @@ namespace Welvaza.WCF
                             baseAddress = new Uri(servUri);
                             servicehost = new ServiceHost(servInstance, baseAddress);
 
-                            EinsatzService _service = (EinsatzService)servInstance;
-                            _service.OwnName = ld.tBUserName.Text;
-                            _service.PassWord = ld.pBPassw.Password;
+                            EinsatzService service = (EinsatzService)servInstance;
+                            service.OwnName = ld.tBUserName.Text;
+                            service.PassWord = ld.pBPassw.Password;
 
                             foreach (var item in servicehost.Description.Behaviors)
                             {
                                 if (item.GetType() == typeof(ServiceBehaviorAttribute))
                                 {
-                                    ServiceBehaviorAttribute waiAttribute = (ServiceBehaviorAttribute)item;
-                                    waiAttribute.InstanceContextMode = InstanceContextMode.Single;
-                                    waiAttribute.IncludeExceptionDetailInFaults = true;
+                                    ServiceBehaviorAttribute behavior = (ServiceBehaviorAttribute)item;
+                                    behavior.InstanceContextMode = InstanceContextMode.Single;
+                                    behavior.IncludeExceptionDetailInFaults = true;
 
                                 }
                             }
@@ -217,23 +216,23 @@ namespace Welvaza.WCF
 
                             servAdress = servUri + "/" + servAdress;
 
-                            var btestbinding = new NetTcpBinding();
-                            btestbinding.MaxBufferPoolSize = Int32.MaxValue;
-                            btestbinding.MaxBufferSize = Int32.MaxValue;
-                            btestbinding.MaxReceivedMessageSize = Int32.MaxValue;
-                            btestbinding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
+                            var binding = new NetTcpBinding();
+                            binding.MaxBufferPoolSize = Int32.MaxValue;
+                            binding.MaxBufferSize = Int32.MaxValue;
+                            binding.MaxReceivedMessageSize = Int32.MaxValue;
+                            binding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
                             if (ld.cbSaveCon.IsChecked == false)
                             {
-                                btestbinding.Security.Mode = SecurityMode.None;
+                                binding.Security.Mode = SecurityMode.None;
                             }
 
-                            servicehost.AddServiceEndpoint(servContract, btestbinding, servAdress);
+                            servicehost.AddServiceEndpoint(servContract, binding, servAdress);
                             servicehost.Open();
                             actComMode = WcfComMode.Service;
                         }
                         catch (System.Exception)
                         {
-                            MessageBox.Show("Service konnte nicht erstellt werden.", WCFStrings.ComHandlerDisplayName, MessageBoxButton.OK, MessageBoxImage.Hand);
+                            MessageBox.Show(WCFStrings.setServiceFailedMessage, WCFStrings.ComHandlerDisplayName, MessageBoxButton.OK, MessageBoxImage.Hand);
                             if (servicehost != null)
                             {
                                 servicehost.Abort();

@@ -1,7 +1,7 @@
 namespace Welvaza.WCF.Helper
 {
     /// <remarks>
-    /// Texte für WSF
+    /// Texte für WCF
     /// </remarks>
     public static class WCFStrings
     {
