@@ -106,7 +106,7 @@ namespace Welvaza.MiroZa.View
 
 		#region Konstruktor/Destruktor
 
-		#region neu
+		#region Konstruktor
 		public NewMiroZaLagekarte( int MapId, LagekarteViewModel LVM )
 		{
 			this.baseKonstruktor();
@@ -618,7 +618,7 @@ namespace Welvaza.MiroZa.View
 
 		#region Benutzersteuerung
 
-		#region neu
+		#region Ereignisse
 		
 		// event for drag divice objects over the map
 		public event MiroZaClassLibrary.ObjectDroppedEventHandler ObjectDropped;
@@ -636,7 +636,7 @@ namespace Welvaza.MiroZa.View
 		public event MiroZaClassLibrary.MapUpdate MapUpdated;
 		#endregion
 		
-		#region meins
+		#region Zeichenfläche
 		/// <summary>
 		/// Reagiert auf das Paint - Event der Zeichenfläche
 		/// </summary>
@@ -1442,7 +1442,7 @@ namespace Welvaza.MiroZa.View
 		
 
 		
-		#region weg
+		#region Werkzeugleiste
 		
 		/// <summary>
 		/// Methode für Click - Event des Linien - Buttons
@@ -1747,7 +1747,7 @@ namespace Welvaza.MiroZa.View
 
 		#endregion
 
-		#region weg zu neu
+		#region Auswahllisten
 		private void toolStripComboBoxLinewidth_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// The list only holds the strings 1 to 10, so the parse always succeeds.
@@ -1799,7 +1799,7 @@ namespace Welvaza.MiroZa.View
 
 		#endregion
 
-		#region überarbeitet von neu
+		#region Randinfo und Druckausschnitt
 		/// <summary>
 		/// Methode für das Anzeigen von Entfernungssektoren
 		/// </summary>
@@ -1840,7 +1840,7 @@ namespace Welvaza.MiroZa.View
 		
 		#endregion
 
-		#region alte Methoden
+		#region Initialisierung und Steuerung
 		
 		/// <summary>
 		/// Methode zur Initalisierung der Zeichnen - Pane
